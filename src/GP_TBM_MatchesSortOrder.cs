@@ -1,0 +1,8 @@
+/// <summary>
+/// Explicit numbers keep casts from plain integers stable.
+/// </summary>
+public enum GP_TBM_MatchesSortOrder
+{
+    SORT_ORDER_MOST_RECENT_FIRST = 0,
+    SORT_ORDER_SOCIAL_AGGREGATION = 1,
+}

@@ -1,0 +1,13 @@
+public enum GP_TBM_ParticipantResult
+{
+    /// <summary>
+    /// -1 marks a result not yet set, outside the real outcomes.
+    /// </summary>
+    MATCH_RESULT_UNINITIALIZED = -1,
+    MATCH_RESULT_WIN = 0,
+    MATCH_RESULT_LOSS = 1,
+    MATCH_RESULT_TIE = 2,
+    MATCH_RESULT_NONE = 3,
+    MATCH_RESULT_DISCONNECT = 4,
+    MATCH_RESULT_DISAGREED = 5,
+}

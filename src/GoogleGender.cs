@@ -1,0 +1,9 @@
+/// <summary>
+/// Unknown is 0, so a default value reads as Unknown.
+/// </summary>
+public enum GoogleGender
+{
+    Unknown = 0,
+    Male = 1,
+    Female = 2,
+}

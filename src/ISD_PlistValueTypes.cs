@@ -1,0 +1,12 @@
+/// <summary>
+/// Explicit numbers keep casts from plain integers stable.
+/// </summary>
+public enum ISD_PlistValueTypes
+{
+    String = 0,
+    Integer = 1,
+    Float = 2,
+    Boolean = 3,
+    Array = 4,
+    Dictionary = 5,
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class SwitchOnTriggerEnter : MonoBehaviour {
+
+	[SerializeField] private GameObject WhatToEnaleInsteadOfThis;
+	/// <summary>
+	/// The replacement stays hidden until the trigger fires.
+	/// </summary>
+	void Awake () {WhatToEnaleInsteadOfThis.SetActive(false);}
+	void OnTriggerEnter(Collider other) { // check for trigger
+		WhatToEnaleInsteadOfThis.SetActive(true); // enable "disabled" object
+		// This requires a parent, and turning it off also ends this trigger if it sits under that
+		// parent.
+		transform.parent.gameObject.SetActive(false); // disable current object
+	}
+}
