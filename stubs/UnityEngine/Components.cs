@@ -1,0 +1,288 @@
+// Stand-in for Unity's built-in components: physics boxes, renderers and materials, camera, audio (silent), animator, UI (nothing drawn).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+
+namespace UnityEngine
+{
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+		public Vector3 angularVelocity;
+		public bool isKinematic;
+		public float mass = 1f;
+	}
+
+	/// <summary>A box of the given size around the object (scaled, not rotated).</summary>
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+		public Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(transform.lossyScale, size)); } }
+		public Rigidbody attachedRigidbody
+		{
+			get { for (var t = transform; t != null; t = t.parent) { var r = t.GetComponent<Rigidbody>(); if (r) return r; } return null; }
+		}
+	}
+
+	public class BoxCollider : Collider { }
+
+	public class Collision
+	{
+		public Collider collider { get; internal set; }
+		public GameObject gameObject { get { return collider.gameObject; } }
+		public Transform transform { get { return collider.transform; } }
+	}
+
+	public struct RaycastHit
+	{
+		public float distance { get; internal set; }
+		public Vector3 point { get; internal set; }
+		public Collider collider { get; internal set; }
+		public Transform transform { get { return collider.transform; } }
+	}
+
+	public static class Physics
+	{
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+		static Collider[] Live()
+		{
+			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToArray();
+		}
+
+		/// <summary>One fixed step: bodies move by their velocity, then overlapping boxes get trigger or collision messages.</summary>
+		internal static void Step(float dt)
+		{
+			foreach (var go in Engine.objects.ToArray())
+			{
+				var rb = go.GetComponent<Rigidbody>();
+				if (rb && !rb.isKinematic && go.activeInHierarchy && rb.velocity != Vector3.zero) go.transform.position += rb.velocity * dt;
+			}
+			var cols = Live();
+			var now = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < cols.Length; i++)
+				for (int j = i + 1; j < cols.Length; j++)
+				{
+					Collider a = cols[i], b = cols[j];
+					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					if ((!ra && !rb) || (ra && ra == rb) || !a.bounds.Intersects(b.bounds)) continue;
+					now.Add((a, b));
+				}
+			foreach (var p in now) Notify(p, touching.Contains(p) ? "Stay" : "Enter");
+			foreach (var p in touching.ToArray()) if (!now.Contains(p) && p.Item1 && p.Item2) Notify(p, "Exit");
+			touching = now;
+		}
+
+		static void Notify((Collider, Collider) p, string phase)
+		{
+			bool trigger = p.Item1.isTrigger || p.Item2.isTrigger;
+			Deliver(p.Item1, p.Item2, trigger, phase);
+			Deliver(p.Item2, p.Item1, trigger, phase);
+		}
+
+		static void Deliver(Collider self, Collider other, bool trigger, string phase)
+		{
+			object arg = trigger ? (object)other : new Collision { collider = other };
+			string msg = (trigger ? "OnTrigger" : "OnCollision") + phase;
+			var targets = new List<GameObject> { self.gameObject };
+			var rb = self.attachedRigidbody;
+			if (rb && rb.gameObject != self.gameObject) targets.Add(rb.gameObject);
+			foreach (var go in targets)
+				foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
+					if (mb.enabled && mb.awoken && go.activeInHierarchy) Engine.Send(mb, msg, arg, true);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
+		/// <summary>The nearest collider box the ray enters (boxes holding the ray's origin are not hit).</summary>
+		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
+		{
+			hit = default(RaycastHit);
+			float best = maxDistance;
+			bool any = false;
+			foreach (var c in Live())
+			{
+				var b = c.bounds;
+				if (b.Contains(ray.origin) || !b.IntersectRay(ray, out float d) || d > best) continue;
+				best = d; any = true;
+				hit = new RaycastHit { distance = d, point = ray.GetPoint(d), collider = c };
+			}
+			return any;
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
+		{
+			return Raycast(new Ray(origin, direction), out hit, maxDistance);
+		}
+	}
+
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Material() { }
+		public Material(Material source) { color = source.color; name = source.name; }
+	}
+
+	public class MaterialPropertyBlock
+	{
+		internal Dictionary<string, object> values = new Dictionary<string, object>();
+		public void SetMatrix(string name, Matrix4x4 value) { values[name] = value; }
+		public void SetColor(string name, Color value) { values[name] = value; }
+		public void SetFloat(string name, float value) { values[name] = value; }
+		public Matrix4x4 GetMatrix(string name) { return values.TryGetValue(name, out var v) ? (Matrix4x4)v : Matrix4x4.identity; }
+		public void Clear() { values.Clear(); }
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		Material m_material;
+		public Material sharedMaterial;
+		/// <summary>The renderer's own copy of its shared material, made on first use as in Unity.</summary>
+		public Material material
+		{
+			get { return m_material ?? (m_material = sharedMaterial != null ? new Material(sharedMaterial) : new Material()); }
+			set { m_material = value; }
+		}
+		public Vector3 size = Vector3.one;
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(transform.lossyScale, size)); } }
+		readonly Dictionary<int, MaterialPropertyBlock> blocks = new Dictionary<int, MaterialPropertyBlock>();
+		public void GetPropertyBlock(MaterialPropertyBlock dest, int materialIndex)
+		{
+			dest.values = blocks.TryGetValue(materialIndex, out var b) ? new Dictionary<string, object>(b.values) : new Dictionary<string, object>();
+		}
+		public void SetPropertyBlock(MaterialPropertyBlock properties, int materialIndex)
+		{
+			blocks[materialIndex] = new MaterialPropertyBlock { values = new Dictionary<string, object>(properties.values) };
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+		public static Camera main { get { return GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>(); } }
+		/// <summary>0..1 across the view, z the depth in front of the camera (negative behind).</summary>
+		public Vector3 WorldToViewportPoint(Vector3 p)
+		{
+			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			float t = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			if (l.z == 0) l.z = 1e-5f;
+			return new Vector3(0.5f + l.x / (2 * l.z * t * aspect), 0.5f + l.y / (2 * l.z * t), l.z);
+		}
+	}
+
+	public class AudioListener : Behaviour { public static float volume = 1f; }
+
+	public class AudioClip : Object
+	{
+		public float length = 1f;
+	}
+
+	/// <summary>Plays nothing; keeps what a player of sound would show.</summary>
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f, pitch = 1f;
+		public bool loop, mute, playOnAwake = true;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Pause() { isPlaying = false; }
+		public void Stop() { isPlaying = false; }
+	}
+
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
+		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public void SetTrigger(string name) { parameters[name] = true; }
+		public void ResetTrigger(string name) { parameters[name] = false; }
+		public void SetFloat(string name, float value) { parameters[name] = value; }
+		public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
+		public void SetInteger(string name, int value) { parameters[name] = value; }
+		public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
+	}
+
+	public class Texture : Object { public int width, height; }
+	public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } }
+	public class Sprite : Object { }
+
+	[RequireComponent(typeof(RectTransform))]
+	public class Canvas : Behaviour { }
+
+	[RequireComponent(typeof(RectTransform))]
+	public class CanvasGroup : Component
+	{
+		public float alpha = 1f;
+		public bool interactable = true, blocksRaycasts = true;
+	}
+}
+
+namespace UnityEngine.Events
+{
+	public class UnityEvent
+	{
+		readonly List<Action> listeners = new List<Action>();
+		public void AddListener(Action a) { listeners.Add(a); }
+		public void RemoveListener(Action a) { listeners.Remove(a); }
+		public void RemoveAllListeners() { listeners.Clear(); }
+		public void Invoke() { foreach (var a in listeners.ToArray()) a(); }
+	}
+
+	public class UnityEvent<T>
+	{
+		readonly List<Action<T>> listeners = new List<Action<T>>();
+		public void AddListener(Action<T> a) { listeners.Add(a); }
+		public void RemoveListener(Action<T> a) { listeners.Remove(a); }
+		public void Invoke(T v) { foreach (var a in listeners.ToArray()) a(v); }
+	}
+}
+
+namespace UnityEngine.UI
+{
+	/// <summary>Base of the UI's visible parts: a colour on a RectTransform; nothing is drawn.</summary>
+	[RequireComponent(typeof(RectTransform))]
+	public class Graphic : Behaviour
+	{
+		public Color color = Color.white;
+		public RectTransform rectTransform { get { return (RectTransform)transform; } }
+	}
+
+	public class MaskableGraphic : Graphic { }
+	public class Text : MaskableGraphic { public string text = ""; public int fontSize = 14; }
+	public class RawImage : MaskableGraphic { public Texture texture; }
+	public class Image : MaskableGraphic { public Sprite sprite; public float fillAmount = 1f; }
+
+	[RequireComponent(typeof(RectTransform))]
+	public class Selectable : Behaviour { public bool interactable = true; }
+
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+	}
+
+	public class Slider : Selectable
+	{
+		public class SliderEvent : UnityEvent<float> { }
+		public SliderEvent onValueChanged = new SliderEvent();
+		public float minValue, maxValue = 1f;
+		float m_value;
+		public float value
+		{
+			get { return m_value; }
+			set
+			{
+				float v = Mathf.Clamp(value, minValue, maxValue);
+				if (v == m_value) return;
+				m_value = v;
+				onValueChanged.Invoke(v);
+			}
+		}
+	}
+}

@@ -1,0 +1,87 @@
+// Stand-in for Unity's WWW download (http(s) through HttpClient, file:// from disk) and the blank screenshot file.
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : IDisposable
+	{
+		static readonly HttpClient client = new HttpClient();
+		readonly Task<byte[]> task;
+		public string url { get; private set; }
+
+		public WWW(string url)
+		{
+			this.url = url;
+			task = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)
+				? Task.Run(() => File.ReadAllBytes(new Uri(url).LocalPath))
+				: client.GetByteArrayAsync(url);
+		}
+
+		public bool isDone { get { return task.IsCompleted; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
+		public string error
+		{
+			get
+			{
+				if (!task.IsCompleted) return null;
+				if (task.IsFaulted) return task.Exception.GetBaseException().Message;
+				return task.IsCanceled ? "canceled" : null;
+			}
+		}
+		public byte[] bytes { get { return isDone && error == null ? task.Result : null; } }
+		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
+		public void Dispose() { }
+	}
+
+	static class Png
+	{
+		/// <summary>A PNG of the given size, every pixel black: the placeholder for what would have been rendered.</summary>
+		internal static void WriteBlank(string path, int w, int h)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+			var raw = new MemoryStream();
+			using (var z = new ZLibStream(raw, CompressionLevel.Fastest, true))
+			{
+				var row = new byte[1 + w * 3];
+				for (int y = 0; y < h; y++) z.Write(row, 0, row.Length);
+			}
+			using (var f = File.Create(path))
+			{
+				f.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+				var hdr = new byte[13];
+				BE(hdr, 0, w); BE(hdr, 4, h); hdr[8] = 8; hdr[9] = 2;
+				Chunk(f, "IHDR", hdr);
+				Chunk(f, "IDAT", raw.ToArray());
+				Chunk(f, "IEND", new byte[0]);
+			}
+		}
+
+		static void BE(byte[] b, int o, int v) { b[o] = (byte)(v >> 24); b[o + 1] = (byte)(v >> 16); b[o + 2] = (byte)(v >> 8); b[o + 3] = (byte)v; }
+
+		static void Chunk(Stream s, string type, byte[] data)
+		{
+			var head = new byte[8];
+			BE(head, 0, data.Length);
+			for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
+			s.Write(head);
+			s.Write(data);
+			uint crc = 0xFFFFFFFF;
+			foreach (var b in new ArraySegment<byte>(head, 4, 4)) crc = Crc(crc, b);
+			foreach (var b in data) crc = Crc(crc, b);
+			var tail = new byte[4];
+			BE(tail, 0, (int)~crc);
+			s.Write(tail);
+		}
+
+		static uint Crc(uint c, byte b)
+		{
+			c ^= b;
+			for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
+			return c;
+		}
+	}
+}
