@@ -112,7 +112,7 @@ public class Message : MonoBehaviour
         using (AndroidJavaClass jc = new AndroidJavaClass("com.google.MessengerSample.SendBirdMessenger"))
         {
             jo = jc.CallStatic<AndroidJavaObject>("getInstance");
-            return;
+            jo.Call("toast", message);
         }
 
     }

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
-using UnityStandardAssets.CrossPlatformInput;
 
 
 public class RayAi : MonoBehaviour

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Random = UnityEngine.Random;
-using UnityStandardAssets.CrossPlatformInput;
 
 public class SkidTrail : MonoBehaviour
 {
