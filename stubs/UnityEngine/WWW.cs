@@ -21,13 +21,14 @@ namespace UnityEngine
 				: client.GetByteArrayAsync(url);
 		}
 
-		public bool isDone { get { return task.IsCompleted; } }
+		/// <summary>Each look waits up to a frame's real time (1/60 s), as a device's frame would let the transfer go on.</summary>
+		public bool isDone { get { return ((IAsyncResult)task).AsyncWaitHandle.WaitOne(16) || task.IsCompleted; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error
 		{
 			get
 			{
-				if (!task.IsCompleted) return null;
+				if (!isDone) return null;
 				if (task.IsFaulted) return task.Exception.GetBaseException().Message;
 				return task.IsCanceled ? "canceled" : null;
 			}
