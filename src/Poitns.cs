@@ -208,7 +208,7 @@ public class Poitns : MonoBehaviour
             bonusMultyply = 1;
 			Level.Instance.AiCountSort();
         }
-		UserData.AllTimeLongestDrift = MetersDrifted;
+		UserData.AllTimeLongestDrift = CurrMetersDrifting;
 		currLongestDrift = Mathf.RoundToInt(m_currMetersDrifting);
 		m_metersDrifted += m_currMetersDrifting;
 		m_currMetersDrifting = 0;
