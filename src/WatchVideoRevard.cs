@@ -32,6 +32,7 @@ public class WatchVideoRevard : MonoBehaviour {
     {
         PopUp.Instance.NewOkConfirm(null, null, null, "You got " + 500 + "$");
         UserData.AddCash(500);
+        UpBorderValues.Instance.RefreshValues();
         // Removes itself so each Show pays the 500 reward once.
         GoogleMobileAd.OnInterstitialOpened -= ADOpened;
     }
