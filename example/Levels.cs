@@ -307,7 +307,7 @@ public static class Levels
 		var progress = Obj("Progress", route).At(0, 0, 20).transform;
 		var finish = Add<Waypoint>(Obj("Finish", track).At(0, 0, 100), "IconTint", Color.yellow);
 		Box("Cone1", track, "Conus", true, new Vector3(6, 2, 1)).At(0, 0, 10);
-		Box("Cone2", track, "Conus", true, new Vector3(6, 2, 1)).At(0, 0, 26);
+		Box("Cone2", track, "Conus", true, new Vector3(6, 2, 1)).At(0, 0, 32);
 		Box("ConeSolid", track, "Conus", false, Vector3.one).At(8, 0, 10);
 		Box("Barrier", track, "Dangerous", false, new Vector3(8, 2, 1)).At(0, 0, 40);
 		Box("AICheckpoint1", track, "AICheckpoint", true, new Vector3(3, 2, 1)).At(-5, 0, 20);
@@ -347,6 +347,8 @@ public static class Levels
 			ais[i] = Add<AIpoints>(ai, "carController", aiCar);
 			Add<AIBrakeLight>(ai, "aihalobrake", Obj("HaloBrake", ai.transform), "aibrake", driver);
 			var sensor = Box("Sensor", ai.transform, "Untagged", true, new Vector3(1, 1, 2)).At(0, 0, 3);
+			// Its own kinematic body keeps the sensor's triggers off the car's AIpoints.
+			Add<Rigidbody>(sensor, "isKinematic", true);
 			Add<RayAi>(sensor, "WaypointTargetObject", target);
 		}
 

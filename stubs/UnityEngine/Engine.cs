@@ -343,6 +343,8 @@ namespace UnityEngine
 		/// <summary>Writes a blank placeholder PNG of the screen's size times superSize (nothing is rendered).</summary>
 		public static void CaptureScreenshot(string path, int superSize = 1)
 		{
+			// As on a device, a relative file name lands in persistentDataPath.
+			if (!Path.IsPathRooted(path)) path = Path.Combine(persistentDataPath, path);
 			int w = Screen.width * Math.Max(1, superSize), h = Screen.height * Math.Max(1, superSize);
 			Png.WriteBlank(path, w, h);
 			Engine.Print("Screenshot " + w + "x" + h + ": " + path);

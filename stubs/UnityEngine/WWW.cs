@@ -16,9 +16,10 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			task = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)
-				? Task.Run(() => File.ReadAllBytes(new Uri(url).LocalPath))
-				: client.GetByteArrayAsync(url);
+			if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) { task = client.GetByteArrayAsync(url); return; }
+			// A file on the device is read at once.
+			try { task = Task.FromResult(File.ReadAllBytes(new Uri(url).LocalPath)); }
+			catch (Exception e) { task = Task.FromException<byte[]>(e); }
 		}
 
 		/// <summary>Each look waits up to a frame's real time (1/60 s), as a device's frame would let the transfer go on.</summary>
