@@ -1,0 +1,255 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The loader level (splash, OBB download, analytics, chat) and the garage menu (wheel, panels, tracks, pop-ups).</summary>
+public class LoaderMenuTests : GameTest
+{
+	/// <summary>Starts again with the main OBB in place, so the loader opens the garage.</summary>
+	void Garage()
+	{
+		PutMainObb();
+		Host.Start(0);
+		Run("frames 70");
+	}
+
+	static bool Active(string path) { return Host.Find(path).activeInHierarchy; }
+
+	static bool Hidden() { return Get<Animator>("Menu").GetBool("dohide"); }
+
+	static int SplashesShown() { return Enumerable.Range(1, 3).Count(i => Get<RawImage>("Loader/Splash/Splash" + i).enabled); }
+
+	string Obb() { return GooglePlayDownloader.GetMainOBBPath_ifNoExist(GooglePlayDownloader.GetExpansionFilePath()); }
+
+	void ChooseUrl(string url)
+	{
+		Run("set Download/Url Text.text " + url, "click Download DownloadObbExample.GetFromForm @Download/Url", "frames 1");
+	}
+
+	// Job 1
+	[Fact]
+	public void SplashShowsWhileLoadingThenOpensGarageAndAnyLevel()
+	{
+		PutMainObb();
+		Host.Start(0);
+		Run("frames 10");
+		Assert.True(Active("Loader/Splash") && Active("Loader/LoadingIcon"));
+		Assert.Equal(1, SplashesShown());
+		Assert.NotEqual(0f, Host.Find("Loader/LoadingIcon").transform.localRotation.eulerAngles.z);
+		Assert.NotEmpty(Text("Loader/Advice"));
+		Run("frames 60");
+		Assert.Equal("Garage", Application.loadedLevelName);
+		Assert.False(Active("Loader/Splash"));
+		Run("click Loader LoadManager.LoadLevel 3", "frames 70");
+		Assert.Equal("Harbor", Application.loadedLevelName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void LoadLevelWithoutObbKeepsTheSplash()
+	{
+		Run("frames 70", "click Loader LoadManager.LoadLevel 3", "frames 70");
+		Assert.Equal("Loader", Application.loadedLevelName);
+		Assert.True(Active("Loader/Splash"));
+		Assert.Equal(1, SplashesShown());
+	}
+
+	[Fact]
+	public void ResolutionAboveAMillionPixelsBecomes1280Wide()
+	{
+		foreach (var (w, h, ew, eh) in new[] { (2560, 1440, 1280, 720), (1440, 2560, 1280, 2276), (1000, 1000, 1000, 1000), (800, 480, 800, 480) })
+		{
+			Engine.Reset();
+			Screen.SetResolution(w, h, true);
+			Levels.Register();
+			Engine.LoadLevelNow(0);
+			Assert.Equal((ew, eh), (Screen.width, Screen.height));
+		}
+	}
+
+	// Job 2
+	[Fact]
+	public void DownloadWritesTheObbThenOpensGarage()
+	{
+		Run("frames 2");
+		Assert.Equal("Download cache (24mb)", Text("Loader/CacheText"));
+		Assert.Equal(1f, Get<CanvasGroup>("Loader/CacheText").alpha);
+		string source = Path.Combine(Engine.DataFolder, "source.obb");
+		File.WriteAllBytes(source, new byte[] { 7, 7, 7 });
+		ChooseUrl(new System.Uri(source).AbsoluteUri);
+		Assert.StartsWith("file://", Text("Loader/CacheText"));
+		Run("click Loader/CacheText CacheText.StartDownload", "frames 90");
+		Assert.Equal(new byte[] { 7, 7, 7 }, File.ReadAllBytes(Obb()));
+		Assert.Equal(0f, Get<CanvasGroup>("Loader/CacheText").alpha);
+		Run("click Download DownloadObbExample.__loadMainLevel x", "frames 70");
+		Assert.Equal("Garage", Application.loadedLevelName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void FailedDownloadAfterTenSecondsShowsErrorAndWritesNothing()
+	{
+		ChooseUrl(new System.Uri(Path.Combine(Engine.DataFolder, "missing.obb")).AbsoluteUri);
+		Run("frames 590");
+		Assert.EndsWith("missing.obb", Text("Loader/CacheText"));
+		Run("frames 90");
+		Assert.StartsWith("wwww error", Text("Loader/CacheText"));
+		Assert.False(File.Exists(Obb()));
+		Assert.Equal("Loader", Application.loadedLevelName);
+	}
+
+	// Job 3
+	[Fact]
+	public void AnalyticsSessionLogsEachLevelAndStopsOnQuit()
+	{
+		Run("frames 1", "load 1", "frames 1", "quit");
+		Assert.Equal(new[] { "session start", "launch event", "screen Loader", "screen Garage", "session stop" },
+			Get<GoogleAnalyticsV4>("gAnalytic").Hits);
+	}
+
+	// Job 4
+	[Fact]
+	public void ChatConnectsAndMessageCallsReachTheMessenger()
+	{
+		Run("frames 1");
+		Assert.Contains("[Chat] connected 유저명", Printed);
+		Assert.EndsWith("True", Run("click Message Message.sendMessage hello chat"));
+		Run("click Message Message.loadFriendMessageHistory 유저명", "click Message Message.toast hi");
+		Assert.True(Printed.Count(l => l == "[Chat] 유저명: hello chat") >= 2);
+		Assert.Equal("[Chat] hi", Printed.Last());
+	}
+
+	// Job 5
+	[Fact]
+	public void WheelHoversAndAPressedStateOpensItsPanel()
+	{
+		Garage();
+		Assert.True(Get<Animator>("Menu/Carousel/Play").GetBool("ishover"));
+		Run("click Menu/Carousel Carousel.Pressed 2", "frames 1", "click Menu/Carousel Carousel.Pressed 2", "frames 60");
+		Assert.True(Active("Menu/Panels/Stats"));
+		Assert.Equal("Stats", Text("Menu/Panels/Name"));
+		Assert.True(Hidden());
+		Run("click Menu/Carousel Carousel.hidemenu");
+		Assert.False(Hidden());
+	}
+
+	[Fact]
+	public void DraggingTheWheelIsNoClick()
+	{
+		Garage();
+		Run("click Menu/Carousel Carousel.Pressed 0", "mouse 100 360 down", "frames 5", "mouse 100 560", "frames 5", "mouse 100 560 up", "frames 2",
+			"click Menu/Carousel Carousel.Pressed 0", "frames 30");
+		Assert.NotEqual(0f, Host.Find("Menu/Carousel").transform.rotation.eulerAngles.z);
+		Assert.False(Active("Menu/Panels/Tracks"));
+		Assert.False(UserData.isPlayClicked);
+		Run("click Menu/Carousel Carousel.Pressed 0", "click Menu/Carousel Carousel.Pressed 0", "frames 30");
+		Assert.True(Active("Menu/Panels/Tracks"));
+	}
+
+	// Job 6
+	[Fact]
+	public void PanelSlidesInNamedAndHideRestoresTheMenu()
+	{
+		Garage();
+		Run("click Menu/Panels controlsize.ShowMenu 6", "frames 120");
+		Assert.True(Active("Menu/Panels/Settings") && Active("Menu/Panels/Back"));
+		Assert.Equal("Settings", Text("Menu/Panels/Name"));
+		Assert.True(((RectTransform)Host.Find("Menu/Panels/Settings").transform).anchoredPosition.magnitude < 20);
+		Run("click Menu/Panels controlsize.Hide", "frames 200");
+		Assert.False(Active("Menu/Panels/Settings") || Active("Menu/Panels/Back"));
+		Run("click Menu/Carousel Carousel.Pressed 0", "click Menu/Carousel Carousel.Pressed 0", "frames 2");
+		Assert.True(Hidden());
+		Run("click Menu/Panels controlsize.Hide", "frames 2");
+		Assert.False(Hidden() || UserData.isPlayClicked);
+		Assert.Equal(UserData.MenuState.Main, UserData.currMenuState);
+	}
+
+	// Job 7
+	[Fact]
+	public void TrackCardsWrapAndShowTheirLocks()
+	{
+		Garage();
+		Run("click Menu/Carousel Carousel.Pressed 0", "click Menu/Carousel Carousel.Pressed 0", "frames 60");
+		Assert.False(Get<RawImage>("Menu/Panels/Tracks/Canyon/Lock").enabled);
+		Assert.True(Get<RawImage>("Menu/Panels/Tracks/Harbor/Lock").enabled);
+		Assert.Equal("1 000", Text("Menu/Panels/Tracks/Harbor/Lock/Rating"));
+		Run("click Menu/Panels/Tracks ChooseTrack.changeStateLeft", "frames 120");
+		float X(string card) => ((RectTransform)Host.Find("Menu/Panels/Tracks/" + card).transform).anchoredPosition.x;
+		Assert.InRange(X("Mountain"), -20, 20);
+		Assert.InRange(X("Canyon"), 1280, 1320);
+		Run("click Menu/Panels/Tracks ChooseTrack.changeStateRight", "click Menu/Panels/Tracks ChooseTrack.changeStateRight", "frames 120");
+		Assert.InRange(X("Harbor"), -20, 20);
+	}
+
+	[Fact]
+	public void LockedTrackAsksForRatingOpenTrackOpensCarChoice()
+	{
+		Garage();
+		Run("click Menu/Carousel Carousel.Pressed 0", "click Menu/Carousel Carousel.Pressed 0", "frames 30", "click Menu/Panels/Tracks ChooseTrack.ClickOnTrack 1");
+		Assert.True(Active("PopUp/Panel/Ok"));
+		Assert.EndsWith("requried R 1000", Text("PopUp/Panel/Text"));
+		Assert.False(Get<ChooseCarPanel>("CarsCanvas/ChooseCar").IsChooseMode);
+		Run("click PopUp PopUp.OkConfirm");
+		Assert.False(Active("PopUp/Panel"));
+		UserData.AddRating(1000);
+		Run("click Menu/Panels/Tracks ChooseTrack.ClickOnTrack 1", "frames 2");
+		Assert.False(Active("PopUp/Panel"));
+		Assert.True(Get<ChooseCarPanel>("CarsCanvas/ChooseCar").IsChooseMode);
+		Assert.Equal(3, UserData.ChoosedTrackID);
+		Assert.Equal(UserData.MenuState.ChoosingCar, UserData.currMenuState);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Job 8
+	[Fact]
+	public void StartCurrentTrackLoadsTheChosenTrack()
+	{
+		Garage();
+		Run("click Menu/Carousel Carousel.Pressed 0", "click Menu/Carousel Carousel.Pressed 0", "frames 30",
+			"click Menu/Panels/Tracks ChooseTrack.ClickOnTrack 0", "frames 2", "click Menu/Carousel Carousel.StartCurrentTrack", "frames 70");
+		Assert.Equal("Canyon", Application.loadedLevelName);
+		Assert.True(Active("Player"));
+		Assert.True(UserData.SecondsPlayed > 1);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Job 12
+	[Fact]
+	public void StringPopUpCallsTheReceiverWithItsValueOnYes()
+	{
+		Garage();
+		Run("click PopUp PopUp.NewStringConfirm @Message toast hi Send hi?");
+		Assert.True(Active("PopUp/Panel/String") && Active("PopUp/TouchBlocker"));
+		Assert.Equal("Send hi?", Text("PopUp/Panel/Text"));
+		Run("click PopUp PopUp.StringConfirm true");
+		Assert.False(Active("PopUp/Panel") || Active("PopUp/TouchBlocker"));
+		Assert.Equal("[Chat] hi", Printed.Last());
+	}
+
+	[Fact]
+	public void PopUpDispatchRules()
+	{
+		Garage();
+		Run("click PopUp PopUp.NewBoolConfirm @Menu/Carousel JustShowHideCarousel Hide?", "click PopUp PopUp.BoolConfirm false");
+		Assert.True(Hidden());
+		Run("click PopUp PopUp.NewStringConfirm @Message toast no Send?", "click PopUp PopUp.StringConfirm false", "click PopUp PopUp.StringConfirm true");
+		Assert.DoesNotContain("[Chat] no", Printed);
+		Run("click PopUp PopUp.NewOkConfirm @Message toast ok Note", "click PopUp PopUp.OkConfirm", "click PopUp PopUp.OkConfirm");
+		Assert.Single(Printed, "[Chat] ok");
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Job 32
+	class One : SA_NonMonoSingleton<One> { }
+	class Two : SA_NonMonoSingleton<Two> { }
+
+	[Fact]
+	public void NonMonoSingletonMakesOneInstancePerType()
+	{
+		Assert.NotNull(One.Instance);
+		Assert.Same(One.Instance, One.Instance);
+		Assert.NotNull(Two.Instance);
+	}
+}
