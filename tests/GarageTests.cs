@@ -102,6 +102,8 @@ public class GarageTests : GameTest
 		Assert.Equal(Color.red, Get<Renderer>("Hatchback/body").material.color);
 		Car("GoBack", "RimChooseMode true");
 		Assert.True(On("Hatchback/body/Rims2"));
+		Do("frames 300");
+		Assert.True(Vector3.Distance(new Vector3(2, 0.5f, -3), Host.Find("MenuCamera").transform.localPosition) < 0.05f);
 	}
 
 	[Fact]
