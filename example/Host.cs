@@ -150,22 +150,11 @@ public static class Host
 			return PathOf(go) + " active: " + go.activeSelf;
 		}
 		object target = Target(go, spec, out string name);
-		for (var t = target.GetType(); t != null; t = t.BaseType)
-		{
-			var f = t.GetField(name, All | BindingFlags.DeclaredOnly);
-			if (f != null)
-			{
-				f.SetValue(target, Parse(value, f.FieldType));
-				return spec + " = " + Fmt(f.GetValue(target));
-			}
-			var p = t.GetProperty(name, All | BindingFlags.DeclaredOnly);
-			if (p != null && p.CanWrite)
-			{
-				p.SetValue(target, Parse(value, p.PropertyType));
-				return spec + " = " + (p.CanRead ? Fmt(p.GetValue(target)) : value);
-			}
-		}
-		throw new ArgumentException("no member " + spec);
+		var m = Levels.Member(target.GetType(), name);
+		var f = m as FieldInfo;
+		var p = m as PropertyInfo;
+		Levels.Set(target, name, Parse(value, f != null ? f.FieldType : p.PropertyType));
+		return spec + " = " + (f != null ? Fmt(f.GetValue(target)) : p.CanRead ? Fmt(p.GetValue(target)) : value);
 	}
 
 	/// <summary>Text to a value of type t: numbers, bool, enums by name, "x,y,z" for vectors and colours, @PATH for objects.</summary>

@@ -57,18 +57,26 @@ public static class Levels
 		return Add<T>(Obj(name, parent), fields);
 	}
 
+	/// <summary>The field or writable property of that name, public or private, on the type or a base type.</summary>
+	public static MemberInfo Member(Type type, string member)
+	{
+		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		for (var t = type; t != null; t = t.BaseType)
+		{
+			var f = t.GetField(member, all);
+			if (f != null) return f;
+			var p = t.GetProperty(member, all);
+			if (p != null && p.CanWrite) return p;
+		}
+		throw new MissingMemberException(type.Name, member);
+	}
+
 	/// <summary>Sets a field or property, public or private, as the scene file does.</summary>
 	public static void Set(object target, string member, object value)
 	{
-		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-		for (var t = target.GetType(); t != null; t = t.BaseType)
-		{
-			var f = t.GetField(member, all);
-			if (f != null) { f.SetValue(target, value); return; }
-			var p = t.GetProperty(member, all);
-			if (p != null && p.CanWrite) { p.SetValue(target, value); return; }
-		}
-		throw new MissingMemberException(target.GetType().Name, member);
+		var m = Member(target.GetType(), member);
+		if (m is FieldInfo f) f.SetValue(target, value);
+		else ((PropertyInfo)m).SetValue(target, value);
 	}
 
 	static RectTransform RT(string name, Transform parent)

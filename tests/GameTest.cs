@@ -33,13 +33,16 @@ public abstract class GameTest : IDisposable
 
 	protected static string Text(string path) { return Get<UnityEngine.UI.Text>(path).text; }
 
-	/// <summary>Writes the main expansion file, as a finished download would.</summary>
-	protected static void PutMainObb()
+	protected static bool Active(string path) { return Host.Find(path).activeInHierarchy; }
+
+	/// <summary>Starts (or restarts, on the same data folder) at the loader with the main expansion file in place, as a finished download leaves it.</summary>
+	protected static void StartWithMainObb()
 	{
 		string dir = GooglePlayDownloader.GetExpansionFilePath();
 		Directory.CreateDirectory(dir);
 		File.WriteAllBytes(GooglePlayDownloader.GetMainOBBPath_ifNoExist(dir), new byte[] { 1 });
 		GooglePlayDownloader.resetPath();
+		Host.Start(0);
 	}
 
 	public void Dispose()

@@ -12,8 +12,7 @@ public class GarageTests : GameTest
 	/// <summary>Starts (or restarts, on the same data folder) the game with the main OBB in place, gives cash and rating (and more), then lets the loader open the garage.</summary>
 	void Garage(int cash = 0, int rating = 0, System.Action setup = null)
 	{
-		PutMainObb();
-		Host.Start(0);
+		StartWithMainObb();
 		UserData.AddCash(cash);
 		UserData.AddRating(rating);
 		setup?.Invoke();
@@ -32,7 +31,6 @@ public class GarageTests : GameTest
 	void Car(params string[] calls) { foreach (var c in calls) Do("click " + CC + " ChooseCarPanel." + c); }
 	void Press(int id) { Do("click Menu/Carousel Carousel.Pressed " + id, "click Menu/Carousel Carousel.Pressed " + id, "frames 2"); }
 	void Confirm() { Do("click PopUp PopUp.BoolConfirm true"); }
-	static bool On(string path) { return Host.Find(path).activeInHierarchy; }
 	static Color Col(string path) { return Get<Text>(path).color; }
 
 	[Fact]
@@ -47,14 +45,14 @@ public class GarageTests : GameTest
 		Assert.Equal(Color.black, Col(L + "Price"));
 		Assert.Equal("Coupe", Get<AutoCam>("CameraRig").Target.name);
 		Car("BuyCurrentItem");
-		Assert.True(On("PopUp/Panel/Bool"));
+		Assert.True(Active("PopUp/Panel/Bool"));
 		Assert.Contains("Cost $500", Text(Pop));
 		Confirm();
 		Assert.Equal("500", Text("Menu/TopBar/Cash"));
-		Assert.False(On(L + "Buy"));
-		Assert.True(On(L + "Customize"));
+		Assert.False(Active(L + "Buy"));
+		Assert.True(Active(L + "Customize"));
 		Car("GoBack");
-		Assert.True(On("Coupe"));
+		Assert.True(Active("Coupe"));
 		Assert.True(Get<CarAIControl>("Coupe").driving);
 	}
 
@@ -74,12 +72,12 @@ public class GarageTests : GameTest
 		Do("load 0");
 		Garage(); // a new start on the same data folder
 		Assert.Equal("4 100", Text("Menu/TopBar/Cash"));
-		Assert.True(On("Coupe") && !On("Hatchback"));
-		Assert.True(On("Coupe/body/Rims2") && On("Coupe/body/Decal3"));
+		Assert.True(Active("Coupe") && !Active("Hatchback"));
+		Assert.True(Active("Coupe/body/Rims2") && Active("Coupe/body/Decal3"));
 		Press(1);
-		Assert.False(On(L + "Buy"));
+		Assert.False(Active(L + "Buy"));
 		Car("RimChooseMode true");
-		Assert.False(On(L + "Buy"));
+		Assert.False(Active(L + "Buy"));
 	}
 
 	[Fact]
@@ -88,20 +86,20 @@ public class GarageTests : GameTest
 		Garage(1000, 1000);
 		Press(1);
 		Car("RimChooseMode true", "ChangeItem 1", "ChangeItem 1");
-		Assert.True(On("Hatchback/body/Rims2") && !On("Hatchback/body/Rims0"));
+		Assert.True(Active("Hatchback/body/Rims2") && !Active("Hatchback/body/Rims0"));
 		Assert.Equal(("200", "200"), (Text(L + "Price"), Text(L + "Rating")));
 		Car("BuyCurrentItem");
 		Assert.Contains("Rim", Text(Pop));
 		Confirm();
 		Assert.Equal("800", Text("Menu/TopBar/Cash"));
-		Assert.False(On(L + "Buy"));
+		Assert.False(Active(L + "Buy"));
 		Car("DecalChooseMode true", "ChangeItem 2");
 		Assert.Equal(("100", "100"), (Text(L + "Price"), Text(L + "Rating")));
-		Assert.True(On(L + "Buy"));
+		Assert.True(Active(L + "Buy"));
 		Car("ChangeColor");
 		Assert.Equal(Color.red, Get<Renderer>("Hatchback/body").material.color);
 		Car("GoBack", "RimChooseMode true");
-		Assert.True(On("Hatchback/body/Rims2"));
+		Assert.True(Active("Hatchback/body/Rims2"));
 		Do("frames 300");
 		Assert.True(Vector3.Distance(new Vector3(2, 0.5f, -3), Host.Find("MenuCamera").transform.localPosition) < 0.05f);
 	}
@@ -112,21 +110,21 @@ public class GarageTests : GameTest
 		Garage();
 		Press(1);
 		Car("RimChooseMode true", "ChangeItem -1");
-		Assert.True(On("Hatchback/body/Rims2"));
+		Assert.True(Active("Hatchback/body/Rims2"));
 		Car("ChangeItem 1");
-		Assert.True(On("Hatchback/body/Rims0"));
+		Assert.True(Active("Hatchback/body/Rims0"));
 		Car("ChangeItem -1", "GoBack");
-		Assert.True(On("Hatchback/body/Rims0") && !On("Hatchback/body/Rims2"));
+		Assert.True(Active("Hatchback/body/Rims0") && !Active("Hatchback/body/Rims2"));
 		Car("DecalChooseMode true", "ChangeItem -1");
-		Assert.True(On("Hatchback/body/Decal3"));
+		Assert.True(Active("Hatchback/body/Decal3"));
 		Car("GoBack");
-		Assert.True(On("Hatchback/body/Decal0") && !On("Hatchback/body/Decal3"));
+		Assert.True(Active("Hatchback/body/Decal0") && !Active("Hatchback/body/Decal3"));
 		Car("ChangeItem -1");
 		Assert.Equal("Super", Text(L + "Name"));
 		Car("ChangeItem 1");
 		Assert.Equal("Hatchback", Text(L + "Name"));
 		Car("ChangeItem -1", "ChangeItem -1", "GoBack");
-		Assert.True(On("Hatchback") && !On("Super") && !On("Rally"));
+		Assert.True(Active("Hatchback") && !Active("Super") && !Active("Rally"));
 		Assert.Equal(0, UserData.CurentCarID());
 	}
 
@@ -137,7 +135,7 @@ public class GarageTests : GameTest
 		Press(1);
 		Car("ChangeItem 1", "BuyCurrentItem");
 		Assert.Equal("You do not have enough money and rating", Text(Pop));
-		Assert.True(On("PopUp/Panel/Ok"));
+		Assert.True(Active("PopUp/Panel/Ok"));
 		Do("click PopUp PopUp.OkConfirm");
 		UserData.AddRating(400);
 		Car("ChangeItem 0", "BuyCurrentItem");
@@ -150,7 +148,7 @@ public class GarageTests : GameTest
 		Assert.False(UserData.isCarAvialable("Coupe"));
 		UserData.AddRating(1);
 		Car("ChangeItem 0", "BuyCurrentItem");
-		Assert.True(On("PopUp/Panel/Bool"));
+		Assert.True(Active("PopUp/Panel/Bool"));
 	}
 
 	[Fact]
@@ -160,7 +158,7 @@ public class GarageTests : GameTest
 		Press(1);
 		Car("TyuningMode true");
 		Do("frames 2");
-		Assert.True(On(CC + "/TuningPanel") && !On(CC + "/Next"));
+		Assert.True(Active(CC + "/TuningPanel") && !Active(CC + "/Next"));
 		Car("AddTuningParams 12.34,0.5,0,2");
 		Assert.Equal(("+ 12.3", "+ 0.5", "", "+ 2.0"), (Text(L + "Speed/Added"), Text(L + "Acceleration/Added"),
 			Text(L + "Handling/Added"), Text(L + "Breaking/Added")));
@@ -169,7 +167,7 @@ public class GarageTests : GameTest
 		Assert.InRange(Get<Slider>(L + "Breaking/Tuned").value, 6.5f, 7.01f);
 		Car("GoBack");
 		Do("frames 2");
-		Assert.True(!On(CC + "/TuningPanel") && On(CC + "/Next"));
+		Assert.True(!Active(CC + "/TuningPanel") && Active(CC + "/Next"));
 		Assert.Equal("", Text(L + "Speed/Added"));
 	}
 
@@ -180,7 +178,7 @@ public class GarageTests : GameTest
 		Do("click Menu/Panels controlsize.ShowMenu 6", "frames 2", "click Menu/Panels/Settings Settings.ConrolsChange 3",
 			"click Menu/Panels/Settings Settings.CameraViewChange 0", "set " + Rows + "Volume Slider.value 0.8",
 			"click Menu/Panels controlsize.Hide", "frames 150");
-		Assert.False(On("Menu/Panels/Settings"));
+		Assert.False(Active("Menu/Panels/Settings"));
 		Garage(); // a new start on the same data folder
 		Do("click Menu/Panels controlsize.ShowMenu 6", "frames 2");
 		Assert.Equal((Color.white, Color.gray), (Col(Rows + "Controls/Tilt"), Col(Rows + "Controls/Buttons")));
@@ -254,7 +252,7 @@ public class GarageTests : GameTest
 		Assert.Equal("400", Text("Menu/TopBar/Rating"));
 		Do("frames 40");
 		Assert.Equal("You got 400 R (rating)", Text(Pop));
-		Assert.True(On("PopUp/Panel/Ok"));
+		Assert.True(Active("PopUp/Panel/Ok"));
 		Assert.True(Get<RectTransform>("Menu/Like").anchoredPosition.x < -50);
 		Do("click Menu/Like FBLikeButton.LikePage");
 		Assert.Equal(2, Printed.Count(p => p.StartsWith("OpenURL")));

@@ -10,12 +10,9 @@ public class LoaderMenuTests : GameTest
 	/// <summary>Starts again with the main OBB in place, so the loader opens the garage.</summary>
 	void Garage()
 	{
-		PutMainObb();
-		Host.Start(0);
+		StartWithMainObb();
 		Run("frames 70");
 	}
-
-	static bool Active(string path) { return Host.Find(path).activeInHierarchy; }
 
 	static bool Hidden() { return Get<Animator>("Menu").GetBool("dohide"); }
 
@@ -32,8 +29,7 @@ public class LoaderMenuTests : GameTest
 	[Fact]
 	public void SplashShowsWhileLoadingThenOpensGarageAndAnyLevel()
 	{
-		PutMainObb();
-		Host.Start(0);
+		StartWithMainObb();
 		Run("frames 10");
 		Assert.True(Active("Loader/Splash") && Active("Loader/LoadingIcon"));
 		Assert.Equal(1, SplashesShown());
