@@ -9,9 +9,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public bool isKinematic;
-		public float mass = 1f;
 	}
 
 	/// <summary>A box of the given size around the object (scaled, not rotated).</summary>
@@ -40,7 +38,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public float distance { get; internal set; }
-		public Vector3 point { get; internal set; }
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider.transform; } }
 	}
@@ -108,13 +105,9 @@ namespace UnityEngine
 				var b = c.bounds;
 				if (b.Contains(ray.origin) || !b.IntersectRay(ray, out float d) || d > best) continue;
 				best = d; any = true;
-				hit = new RaycastHit { distance = d, point = ray.GetPoint(d), collider = c };
+				hit = new RaycastHit { distance = d, collider = c };
 			}
 			return any;
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
-		{
-			return Raycast(new Ray(origin, direction), out hit, maxDistance);
 		}
 	}
 
@@ -129,15 +122,10 @@ namespace UnityEngine
 	{
 		internal Dictionary<string, object> values = new Dictionary<string, object>();
 		public void SetMatrix(string name, Matrix4x4 value) { values[name] = value; }
-		public void SetColor(string name, Color value) { values[name] = value; }
-		public void SetFloat(string name, float value) { values[name] = value; }
-		public Matrix4x4 GetMatrix(string name) { return values.TryGetValue(name, out var v) ? (Matrix4x4)v : Matrix4x4.identity; }
-		public void Clear() { values.Clear(); }
 	}
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		Material m_material;
 		public Material sharedMaterial;
 		/// <summary>The renderer's own copy of its shared material, made on first use as in Unity.</summary>
@@ -165,7 +153,6 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60f;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public static Camera main { get { return GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>(); } }
 		/// <summary>0..1 across the view, z the depth in front of the camera (negative behind).</summary>
 		public Vector3 WorldToViewportPoint(Vector3 p)
 		{
@@ -178,21 +165,17 @@ namespace UnityEngine
 
 	public class AudioListener : Behaviour { public static float volume = 1f; }
 
-	public class AudioClip : Object
-	{
-		public float length = 1f;
-	}
+	public class AudioClip : Object { }
 
 	/// <summary>Plays nothing; keeps what a player of sound would show.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Pause() { isPlaying = false; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class Animator : Behaviour
@@ -200,17 +183,8 @@ namespace UnityEngine
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public void SetTrigger(string name) { parameters[name] = true; }
-		public void ResetTrigger(string name) { parameters[name] = false; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
 	}
 
-	public class Texture : Object { public int width, height; }
-	public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } }
-	public class Sprite : Object { }
 
 	[RequireComponent(typeof(RectTransform))]
 	public class Canvas : Behaviour { }
@@ -219,7 +193,6 @@ namespace UnityEngine
 	public class CanvasGroup : Component
 	{
 		public float alpha = 1f;
-		public bool interactable = true, blocksRaycasts = true;
 	}
 }
 
@@ -229,8 +202,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<Action> listeners = new List<Action>();
 		public void AddListener(Action a) { listeners.Add(a); }
-		public void RemoveListener(Action a) { listeners.Remove(a); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke() { foreach (var a in listeners.ToArray()) a(); }
 	}
 
@@ -238,7 +209,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<Action<T>> listeners = new List<Action<T>>();
 		public void AddListener(Action<T> a) { listeners.Add(a); }
-		public void RemoveListener(Action<T> a) { listeners.Remove(a); }
 		public void Invoke(T v) { foreach (var a in listeners.ToArray()) a(v); }
 	}
 }
@@ -253,10 +223,9 @@ namespace UnityEngine.UI
 		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 	}
 
-	public class MaskableGraphic : Graphic { }
-	public class Text : MaskableGraphic { public string text = ""; public int fontSize = 14; }
-	public class RawImage : MaskableGraphic { public Texture texture; }
-	public class Image : MaskableGraphic { public Sprite sprite; public float fillAmount = 1f; }
+	public class Text : Graphic { public string text = ""; }
+	public class RawImage : Graphic { }
+	public class Image : Graphic { public float fillAmount = 1f; }
 
 	[RequireComponent(typeof(RectTransform))]
 	public class Selectable : Behaviour { public bool interactable = true; }

@@ -70,7 +70,6 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = Time.maximumDelta * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += Time.maximumDelta;
 			RunStarts();
 			fixedAccum += Time.deltaTime;
 			while (fixedAccum >= Time.fixedDeltaTime - 1e-6f)
@@ -303,13 +302,10 @@ namespace UnityEngine
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : m_deltaTime; } internal set { m_deltaTime = value; } }
 		public static float fixedDeltaTime = 0.02f;
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
-		public static float unscaledDeltaTime { get { return maximumDelta; } }
 		public static float timeScale = 1f;
 		public static int frameCount { get; internal set; }
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		internal static void Reset() { time = unscaledTime = levelLoadTime = m_deltaTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
+		internal static void Reset() { time = levelLoadTime = m_deltaTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
 	}
 
 	public static class Screen
@@ -349,16 +345,13 @@ namespace UnityEngine
 			Png.WriteBlank(path, w, h);
 			Engine.Print("Screenshot " + w + "x" + h + ": " + path);
 		}
-		public static void Quit() { Engine.Quit(); }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Print(message?.ToString() ?? "Null"); }
-		public static void LogWarning(object message) { Engine.Print("Warning: " + message); }
 		public static void LogError(object message) { Engine.Print("Error: " + message); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
 	/// <summary>Immediate-mode GUI: labels are kept for the host's screen, nothing is drawn.</summary>

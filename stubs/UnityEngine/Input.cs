@@ -20,8 +20,6 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public float deltaTime { get { return Time.deltaTime; } }
-		public int tapCount { get { return 1; } }
 	}
 
 	public static class Input
@@ -31,7 +29,7 @@ namespace UnityEngine
 		internal static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 		internal static Dictionary<string, float> axes = new Dictionary<string, float>();
 		internal static bool? pendingMouse;
-		internal static bool mouseHeld, mouseDown, mouseUp;
+		internal static bool mouseDown, mouseUp;
 		internal static Vector3 mousePos;
 
 		public static Vector3 acceleration { get; internal set; }
@@ -40,17 +38,14 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return current[index]; }
 		public static Vector3 mousePosition { get { return mousePos; } }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 
 		internal static void Reset()
 		{
 			current.Clear(); pendingTouch = null; pendingKeys.Clear(); keysDown.Clear(); axes.Clear();
-			pendingMouse = null; mouseHeld = mouseDown = mouseUp = false; mousePos = Vector3.zero; acceleration = Vector3.zero;
+			pendingMouse = null; mouseDown = mouseUp = false; mousePos = Vector3.zero; acceleration = Vector3.zero;
 		}
 
 		/// <summary>Applies what the host set since the last frame; one-frame states (key down, touch ended) last a frame.</summary>
@@ -81,14 +76,14 @@ namespace UnityEngine
 				if (next.Count > 0)
 				{
 					mousePos = next[0].position;
-					if (next[0].phase == TouchPhase.Began) { mouseDown = mouseHeld = true; }
-					if (next[0].phase == TouchPhase.Ended) { mouseUp = true; mouseHeld = false; }
+					if (next[0].phase == TouchPhase.Began) { mouseDown = true; }
+					if (next[0].phase == TouchPhase.Ended) { mouseUp = true; }
 				}
 				current = next;
 				pendingTouch = null;
 			}
-			if (pendingMouse == true) { mouseDown = mouseHeld = true; }
-			if (pendingMouse == false) { mouseUp = true; mouseHeld = false; }
+			if (pendingMouse == true) { mouseDown = true; }
+			if (pendingMouse == false) { mouseUp = true; }
 			pendingMouse = null;
 		}
 	}

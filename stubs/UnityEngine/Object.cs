@@ -27,7 +27,6 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object o) { if (o) Engine.toDestroy.Add(o); }
-		public static void Destroy(Object o, float t) { Destroy(o); }
 		public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
 		public static void DontDestroyOnLoad(Object o)
 		{
@@ -53,7 +52,6 @@ namespace UnityEngine
 		internal bool keep;
 		bool m_active = true;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; internal set; }
 
 		public GameObject() : this("New Game Object") { }
@@ -86,10 +84,7 @@ namespace UnityEngine
 		public bool CompareTag(string t) { return tag == t; }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type t) { return components.FirstOrDefault(t.IsInstanceOfType); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			var list = new List<T>();
@@ -122,7 +117,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void SendMessage(string method) { SendMessage(method, null); }
 		public void SendMessage(string method, object value)
 		{
 			bool found = false;
@@ -132,9 +126,7 @@ namespace UnityEngine
 		}
 
 		public static GameObject Find(string path) { return Engine.Find(path, false); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject FindWithTag(string tag) { return Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
+		public static GameObject FindGameObjectWithTag(string tag) { return Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 	}
 
 	public class Component : Object
@@ -148,8 +140,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string method, object value = null) { gameObject.SendMessage(method, value); }
 	}
@@ -168,7 +158,6 @@ namespace UnityEngine
 					Engine.Send(mb, value ? "OnEnable" : "OnDisable", null, false);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class Coroutine
@@ -194,7 +183,6 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName) { foreach (var c in Engine.coroutines) if (c.owner == this && c.methodName == methodName) c.done = true; }
 		public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-		public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true; }
 		public static void print(object message) { Debug.Log(message); }
 	}
 

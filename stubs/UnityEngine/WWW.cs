@@ -11,11 +11,9 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<byte[]> task;
-		public string url { get; private set; }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) { task = client.GetByteArrayAsync(url); return; }
 			// A file on the device is read at once.
 			try { task = Task.FromResult(File.ReadAllBytes(new Uri(url).LocalPath)); }
@@ -35,7 +33,6 @@ namespace UnityEngine
 			}
 		}
 		public byte[] bytes { get { return isDone && error == null ? task.Result : null; } }
-		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		public void Dispose() { }
 	}
 
