@@ -90,7 +90,7 @@ namespace UnityEngine
 			if (rb && rb.gameObject != self.gameObject) targets.Add(rb.gameObject);
 			foreach (var go in targets)
 				foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
-					if (mb.enabled && mb.awoken && go.activeInHierarchy) Engine.Send(mb, msg, arg, true);
+					if (mb.enabled && mb.awoken && go.activeInHierarchy) Engine.Send(mb, msg, arg);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }

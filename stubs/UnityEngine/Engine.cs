@@ -58,7 +58,7 @@ namespace UnityEngine
 					foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray()) if (!mb.awoken) Wake(mb);
 			built.Clear();
 			if (anyLevelLoaded)
-				foreach (var mb in Behaviours()) Send(mb, "OnLevelWasLoaded", id, false);
+				foreach (var mb in Behaviours()) Send(mb, "OnLevelWasLoaded", id);
 			anyLevelLoaded = true;
 		}
 
@@ -78,17 +78,17 @@ namespace UnityEngine
 				Time.inFixed = true;
 				try
 				{
-					foreach (var mb in Behaviours()) if (mb.started) Send(mb, "FixedUpdate", null, false);
+					foreach (var mb in Behaviours()) if (mb.started) Send(mb, "FixedUpdate");
 					Physics.Step(Time.fixedDeltaTime);
 				}
 				finally { Time.inFixed = false; }
 				RunStarts();
 			}
-			foreach (var mb in Behaviours()) if (mb.started) Send(mb, "Update", null, false);
-			foreach (var mb in Behaviours()) if (mb.started) Send(mb, "LateUpdate", null, false);
+			foreach (var mb in Behaviours()) if (mb.started) Send(mb, "Update");
+			foreach (var mb in Behaviours()) if (mb.started) Send(mb, "LateUpdate");
 			RunCoroutines();
 			GuiLabels.Clear();
-			foreach (var mb in Behaviours()) Send(mb, "OnGUI", null, false);
+			foreach (var mb in Behaviours()) Send(mb, "OnGUI");
 			foreach (var o in toDestroy.ToArray()) DestroyNow(o);
 			toDestroy.Clear();
 			foreach (var op in pendingLoads.ToArray())
@@ -103,7 +103,7 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			foreach (var go in objects.ToArray())
-				foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray()) Send(mb, "OnApplicationQuit", null, false);
+				foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray()) Send(mb, "OnApplicationQuit");
 			PlayerPrefs.Save();
 		}
 
@@ -128,12 +128,10 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>The awake behaviours of this moment, each checked again as it is reached, since a message may switch others off.</summary>
 		static IEnumerable<MonoBehaviour> Behaviours()
 		{
-			var list = new List<MonoBehaviour>();
-			foreach (var go in objects.ToArray())
-				if (go.activeInHierarchy)
-					foreach (var c in go.components) if (c is MonoBehaviour mb && mb.enabled && mb.awoken) list.Add(mb);
+			var list = objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(mb => mb.awoken).ToList();
 			return list.Where(mb => !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy);
 		}
 
@@ -143,21 +141,15 @@ namespace UnityEngine
 				if (!mb.started)
 				{
 					mb.started = true;
-					var m = FindMethod(mb.GetType(), "Start");
-					if (m == null) continue;
-					try
-					{
-						if (m.Invoke(mb, null) is IEnumerator r) StartCoroutine(mb, r, null);
-					}
-					catch (TargetInvocationException e) { LogException(e.InnerException); }
+					Send(mb, "Start");
 				}
 		}
 
 		internal static void Wake(MonoBehaviour mb)
 		{
 			mb.awoken = true;
-			Send(mb, "Awake", null, false);
-			if (mb && mb.enabled && mb.gameObject.activeInHierarchy) Send(mb, "OnEnable", null, false);
+			Send(mb, "Awake");
+			if (mb && mb.enabled && mb.gameObject.activeInHierarchy) Send(mb, "OnEnable");
 		}
 
 		internal static void Activated(GameObject go)
@@ -165,7 +157,7 @@ namespace UnityEngine
 			foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
 			{
 				if (!mb.awoken) Wake(mb);
-				else if (mb.enabled) Send(mb, "OnEnable", null, false);
+				else if (mb.enabled) Send(mb, "OnEnable");
 			}
 			foreach (Transform c in go.transform) if (c.gameObject.activeSelf) Activated(c.gameObject);
 		}
@@ -175,7 +167,7 @@ namespace UnityEngine
 			foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
 			{
 				foreach (var c in coroutines) if (c.owner == mb) c.done = true;
-				if (mb.awoken && mb.enabled) Send(mb, "OnDisable", null, false);
+				if (mb.awoken && mb.enabled) Send(mb, "OnDisable");
 			}
 			foreach (Transform c in go.transform) if (c.gameObject.activeSelf) Deactivated(c.gameObject);
 		}
@@ -194,7 +186,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb)
 				{
 					foreach (var co in coroutines) if (co.owner == mb) co.done = true;
-					if (mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy) Send(mb, "OnDisable", null, false);
+					if (mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy) Send(mb, "OnDisable");
 				}
 				c.gameObject.components.Remove(c);
 				c.destroyed = true;
@@ -220,7 +212,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a message on a behaviour by reflection, as Unity does; exceptions are logged, not thrown.</summary>
-		internal static bool Send(MonoBehaviour mb, string name, object arg, bool withArg)
+		internal static bool Send(MonoBehaviour mb, string name, object arg = null)
 		{
 			var m = FindMethod(mb.GetType(), name);
 			if (m == null) return false;

@@ -121,7 +121,7 @@ namespace UnityEngine
 		{
 			bool found = false;
 			foreach (var mb in components.OfType<MonoBehaviour>().ToArray())
-				found |= Engine.Send(mb, method, value, true);
+				found |= Engine.Send(mb, method, value);
 			if (!found) Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
 
@@ -155,7 +155,7 @@ namespace UnityEngine
 				if (m_enabled == value) return;
 				m_enabled = value;
 				if (this is MonoBehaviour mb && mb.awoken && gameObject.activeInHierarchy && !Engine.building)
-					Engine.Send(mb, value ? "OnEnable" : "OnDisable", null, false);
+					Engine.Send(mb, value ? "OnEnable" : "OnDisable");
 			}
 		}
 	}
