@@ -310,10 +310,23 @@ public static class Levels
 		var cam = Cam("Camera").At(0, 3, -8);
 		var track = Obj("Track", null).transform;
 		Obj("Road", track, typeof(MeshRenderer)).At(0, -0.5f, 50).GetComponent<MeshRenderer>().size = new Vector3(20, 0.1f, 200);
+		// The circuit along the road: each car's progress tracker follows it.
 		var route = Obj("Route", track).transform;
-		var target = Obj("Target", route).At(0, 0, 60).transform;
-		var progress = Obj("Progress", route).At(0, 0, 20).transform;
+		Vector3[] circuit = { new Vector3(0, 0, -50), new Vector3(0, 0, 100), new Vector3(0, 0, 150) };
+		WaypointProgressTracker Tracker(GameObject car, string prefix)
+		{
+			return Add<WaypointProgressTracker>(car, "route", circuit, "target", Obj(prefix + "Target", route).At(0, 0, 20).transform,
+				"progressPoint", Obj(prefix + "Progress", route).transform);
+		}
 		var finish = Add<Waypoint>(Obj("Finish", track).At(0, 0, 100), "IconTint", Color.yellow);
+		// The player's checkpoint gates across the road, the last one at the finish.
+		const int checkpoints = 3;
+		for (int i = 1; i <= checkpoints; i++)
+		{
+			var cp = i < checkpoints ? Obj("Checkpoint" + i, track).At(0, 0, 25 + 25 * i) : finish.gameObject;
+			Add<BoxCollider>(cp, "isTrigger", true, "size", new Vector3(20, 2, 1));
+			cp.AddComponent<Checkpoint>();
+		}
 		Box("Cone1", track, "Conus", true, new Vector3(6, 2, 1)).At(0, 0, 10);
 		Box("Cone2", track, "Conus", true, new Vector3(6, 2, 1)).At(0, 0, 32);
 		Box("ConeSolid", track, "Conus", false, Vector3.one).At(8, 0, 10);
@@ -331,7 +344,7 @@ public static class Levels
 		player.tag = "Player";
 		Add<BoxCollider>(player, "size", new Vector3(2, 1, 4));
 		var controller = Add<CarController>(player, "MaxSpeed", 120f, "MaxTorque", 400f, "SteeringResponseSpeed", 10f, "BrakePower", 50f);
-		var tracker = Add<WaypointProgressTracker>(player, "target", target, "progressPoint", progress);
+		var tracker = Tracker(player, "");
 		var body = Obj("Body", player.transform, typeof(MeshRenderer));
 		body.GetComponent<MeshRenderer>().size = new Vector3(2, 1, 4);
 		Add<Poitns>(player, "carController", controller, "sourcebonus", Add<AudioSource>("BonusSound", player.transform),
@@ -344,9 +357,9 @@ public static class Levels
 		Add<InterorWheelRotate>("SteeringWheel", player.transform, "xyz", XYZ.z);
 		Add<SkidTrail>(Obj("Skid", player.transform, typeof(MeshRenderer)), "persistTime", 1f, "fadeDuration", 1f);
 
-		// Two AI cars, each with a trigger sensor in front for RayAi.
-		var ais = new AIpoints[2];
-		for (int i = 0; i < 2; i++)
+		// Two AI cars (one at night, none on the last track), each with a trigger sensor in front for RayAi.
+		var ais = new AIpoints[t == 3 ? 0 : t == 2 ? 1 : 2];
+		for (int i = 0; i < ais.Length; i++)
 		{
 			var ai = Obj("AI" + (i + 1), null, typeof(Rigidbody)).At(i == 0 ? -5 : 5, 0, 0);
 			Add<BoxCollider>(ai, "size", new Vector3(2, 1, 4));
@@ -357,7 +370,7 @@ public static class Levels
 			var sensor = Box("Sensor", ai.transform, "Untagged", true, new Vector3(1, 1, 2)).At(0, 0, 3);
 			// Its own kinematic body keeps the sensor's triggers off the car's AIpoints.
 			Add<Rigidbody>(sensor, "isKinematic", true);
-			Add<RayAi>(sensor, "WaypointTargetObject", target);
+			Add<RayAi>(sensor, "WaypointTargetObject", Tracker(ai, ai.name).target);
 		}
 
 		// The four control schemes; Level switches on the one the settings name.
@@ -396,7 +409,7 @@ public static class Levels
 		var arrow = Obj("Arrow", offScreen.transform, typeof(RawImage)).AddComponent<RotatableGUITexture>();
 		Add<OffScreenWidget>(offScreen, "m_Waypoint", finish, "m_Arrow", arrow);
 
-		Add<Level>("Level", null, "isNightLevel", t == 2, "LevelHardless", 1 + 0.25f * t, "CheckpointsToFinish", 3, "Player", player,
+		Add<Level>("Level", null, "isNightLevel", t == 2, "LevelHardless", 1 + 0.25f * t, "CheckpointsToFinish", checkpoints, "Player", player,
 			"PlayerProgress", tracker, "AiCars", ais, "UIAnimator", hud.GetComponent<Animator>(), "AxisUpdateScheme", buttons,
 			"AxisUpdateButtonTypeScheme", steer, "AxisUpdateSwipeScheme", swipe, "TiltAxisUpdateScheme", tilt);
 

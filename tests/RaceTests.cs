@@ -28,9 +28,10 @@ public class RaceTests : GameTest
 
 	void StopDrift() { Run("set Player CarController.AvgSkid 0", "set Player Rigidbody.velocity 0,0,0"); }
 
+	/// <summary>From beside the barrier, the car drives through the three gates (z = 50, 75 and the finish at 100).</summary>
 	void ReachFinish()
 	{
-		for (int i = 1; i <= 3; i++) Run("set Player Poitns.ReachedCheckpoints " + i, "frames 2");
+		Run("set Player Transform.position 6,0,45", "set Player Rigidbody.velocity 0,0,20", "frames 180");
 	}
 
 	[Fact]
@@ -47,12 +48,17 @@ public class RaceTests : GameTest
 		int points = P.collectedpoints;
 		Assert.True(points > 0);
 		Assert.Equal("Player", Level.Instance.Ranking.FirststPlaceName);
-		Run("set Player Poitns.ReachedCheckpoints 1", "frames 2");
+		// Around the barrier (x -4..4 at z = 40), then through the first gate at z = 50.
+		Run("set Player Rigidbody.velocity 10,0,10", "frames 36", "set Player Rigidbody.velocity 0,0,10", "frames 80");
+		Assert.Equal(1, P.CheckpointsReached);
 		Assert.True(Get<Animator>("HUD").GetBool("CPreached"));
 		Run("frames 70");
 		Assert.False(Get<Animator>("HUD").GetBool("CPreached"));
+		// A gate counts once.
+		Run("set Player Transform.position 6,0,45", "frames 60");
+		Assert.Equal(1, P.CheckpointsReached);
 		Assert.Equal("started", Level.Instance.RaceStatus);
-		ReachFinish();
+		Run("frames 300");
 		Assert.Equal("ended", Level.Instance.RaceStatus);
 		Assert.False(Get<CarAIControl>("AI1").driving);
 
@@ -149,34 +155,39 @@ public class RaceTests : GameTest
 	public void WrongWayBlocksDriftUnlessTheLevelAllowsIt()
 	{
 		Race();
+		// The progress point follows the car along the route, so a drift far down the track scores.
 		Drift("0,0,0.1");
-		Run("set Player Transform.position 0,0,-10", "frames 30");
+		Run("set Player Transform.position 0,0,70", "frames 30");
+		int forward = (int)F(P, "m_points");
+		Assert.True(forward > 0);
+		Run("set Player Transform.rotation 0,195,0", "frames 30");
 		Assert.False(P.IsDirectionTrue);
-		Assert.Equal(0, (int)F(P, "m_points"));
+		Assert.Equal(forward, (int)F(P, "m_points"));
 		Run("set Level Level.playerCanUseWrongWay false", "frames 30");
-		Assert.True((int)F(P, "m_points") > 0);
+		Assert.True((int)F(P, "m_points") > forward);
 	}
 
 	[Fact]
 	public void SortIntRanksOneTwoAndThreeRacers()
 	{
-		Race();
-		var a1 = Get<AIpoints>("AI1");
-		var a2 = Get<AIpoints>("AI2");
-		var one = new SortInt();
+		// The last track has no AI car, the night track one, the first two.
+		Race(5);
 		P.m_collectedpoints = 25;
-		one.SortPoints(P);
+		Level.Instance.AiCountSort();
+		var one = Level.Instance.Ranking;
 		Assert.Equal(("Player", 0), (one.FirststPlaceName, one.FirststPlace));
-		var two = new SortInt();
+		Race(4);
 		P.m_collectedpoints = 200;
-		a1.m_collectedpoints = 700;
-		two.SortPoints(P, a1);
+		Get<AIpoints>("AI1").m_collectedpoints = 700;
+		Level.Instance.AiCountSort();
+		var two = Level.Instance.Ranking;
 		Assert.Equal(("AI1", 700, "Player", 200), (two.FirststPlaceName, two.FirststPlace, two.SecondPlaceName, two.SecondPlace));
-		var three = new SortInt();
+		Race(2);
 		P.m_collectedpoints = 400;
-		a1.m_collectedpoints = 905;
-		a2.m_collectedpoints = 100;
-		three.SortPoints(P, a1, a2);
+		Get<AIpoints>("AI1").m_collectedpoints = 905;
+		Get<AIpoints>("AI2").m_collectedpoints = 100;
+		Level.Instance.AiCountSort();
+		var three = Level.Instance.Ranking;
 		Assert.Equal(("AI1", 900, "Player", 400, "AI2", 100),
 			(three.FirststPlaceName, three.FirststPlace, three.SecondPlaceName, three.SecondPlace, three.ThirdPlaceName, three.ThirdPlace));
 	}
@@ -217,7 +228,8 @@ public class RaceTests : GameTest
 		Assert.InRange(ray.crashcount, 200, 600);
 		Run("frames 80");
 		Assert.InRange(ray.crashcount, 1, 400);
-		Assert.Equal(new Vector3(0, 0, 60), Host.Find("AI1").transform.position);
+		// Its own tracker's target, 20 ahead of its place on the route.
+		Assert.Equal(new Vector3(0, 0, 20), Host.Find("AI1").transform.position);
 	}
 
 	[Fact]
