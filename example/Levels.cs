@@ -336,8 +336,7 @@ public static class Levels
 		Obj("Marker", track, typeof(RotateMarker)).At(0, 2, 30);
 		Obj("Windmill", track, typeof(rotateobj)).At(-15, 0, 50);
 		var gateOpen = Obj("GateOpen", track).At(0, 0, 60);
-		var gate = Obj("GateClosed", track).At(0, 0, 60);
-		Add<SwitchOnTriggerEnter>(Box("Trigger", gate.transform, "Untagged", true, new Vector3(8, 2, 1)), "WhatToEnaleInsteadOfThis", gateOpen);
+		Add<SwitchOnTriggerEnter>(Box("GateClosed", track, "Untagged", true, new Vector3(8, 2, 1)).At(0, 0, 60), "WhatToEnaleInsteadOfThis", gateOpen);
 
 		// The player's car.
 		var player = Obj("Player", null, typeof(Rigidbody), typeof(CarAudio));

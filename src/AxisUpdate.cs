@@ -106,10 +106,10 @@ public class AxisUpdate : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call flips the accelerate flag; it takes no pressed state.
+    /// Sets the accelerate flag to the button's pressed state.
     /// </summary>
-    public void UpAxis()
+    public void UpAxis(bool pressed)
     {
-        UpButton = !UpButton;
+        UpButton = pressed;
     }
 }

@@ -204,6 +204,8 @@ public class AxisUpdateSwipe : MonoBehaviour
                 }
                 else
                 {
+                    LeftRightaxis.Update(Mathf.MoveTowards(LeftRightaxis.GetValue, 0, returnToCentreSpeed * Time.deltaTime));
+
                     RawToTransform(TouchPositionL, StartPosL, 0, 0);
                     RawToTransform(InnerL, StartPosL, 0, 0.2f);
                     RawToTransform(TouchPositionR, StartPosR, 0, 0);

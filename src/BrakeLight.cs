@@ -17,9 +17,9 @@ public class BrakeLight : MonoBehaviour {
 		if (car.BrakeInput > 0){	
 		halobrake.SetActive(true); 
 		}
-		// && binds tighter than |, so the BrakeInput check applies only to Input.GetAxis, not to
+		// && binds tighter than ||, so the BrakeInput check applies only to Input.GetAxis, not to
 		// CrossPlatformInput.
-		if (CrossPlatformInput.GetAxis("Vertical") < 0 | Input.GetAxis("Vertical") < 0 && car.BrakeInput == 0){
+		if (CrossPlatformInput.GetAxis("Vertical") < 0 || Input.GetAxis("Vertical") < 0 && car.BrakeInput == 0){
 		haloback.SetActive(true);
 		} 
 	}

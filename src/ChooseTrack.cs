@@ -81,11 +81,12 @@ public class ChooseTrack : MonoBehaviour
         StateImages[currentStateID].enabled = true;
         StateImages[currentStateID].color = NormalColor;
 
-        // Only the right neighbour is placed on enable; the left one starts at RightHide and
-        // slides in from Update.
+        // Both neighbours are placed on enable, so neither sweeps across the centre card.
         int rightID = currentStateID + 1 >= States.Length ? 0 : currentStateID + 1;
         States[rightID].anchoredPosition = RightPos;
         StateImages[rightID].enabled = true;
+        States[currentLeftID].anchoredPosition = LeftPos;
+        StateImages[currentLeftID].enabled = true;
     }
 
     void Update()

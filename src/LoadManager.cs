@@ -123,8 +123,8 @@ public class LoadManager : MonoBehaviour
 			return;
 		}
 
-		// Ids above levelCount are rejected here; id == levelCount still passes this check.
-		if (Application.levelCount < id)
+		// Ids from levelCount up name no level and are rejected here.
+		if (Application.levelCount <= id)
 			return;
 		
 		StartCoroutine ("loadLevel", id);

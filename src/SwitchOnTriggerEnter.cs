@@ -9,8 +9,6 @@ public class SwitchOnTriggerEnter : MonoBehaviour {
 	void Awake () {WhatToEnaleInsteadOfThis.SetActive(false);}
 	void OnTriggerEnter(Collider other) { // check for trigger
 		WhatToEnaleInsteadOfThis.SetActive(true); // enable "disabled" object
-		// This requires a parent, and turning it off also ends this trigger if it sits under that
-		// parent.
-		transform.parent.gameObject.SetActive(false); // disable current object
+		gameObject.SetActive(false); // disable current object
 	}
 }

@@ -40,6 +40,9 @@ public class LoaderMenuTests : GameTest
 		Assert.False(Active("Loader/Splash"));
 		Run("click Loader LoadManager.LoadLevel 3", "frames 70");
 		Assert.Equal("Harbor", Application.loadedLevelName);
+		// Levels 0 to 5: the level count itself names no level and is refused.
+		Run("click Loader LoadManager.LoadLevel 6", "frames 70");
+		Assert.Equal("Harbor", Application.loadedLevelName);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -167,12 +170,15 @@ public class LoaderMenuTests : GameTest
 	public void TrackCardsWrapAndShowTheirLocks()
 	{
 		Garage();
-		Run("click Menu/Carousel Carousel.Pressed 0", "click Menu/Carousel Carousel.Pressed 0", "frames 60");
+		Run("click Menu/Carousel Carousel.Pressed 0", "click Menu/Carousel Carousel.Pressed 0", "frames 1");
+		float X(string card) => ((RectTransform)Host.Find("Menu/Panels/Tracks/" + card).transform).anchoredPosition.x;
+		// Both neighbours are in place from the first frame: the last card does not sweep across.
+		Assert.Equal(-1300, X("Mountain"));
+		Run("frames 59");
 		Assert.False(Get<RawImage>("Menu/Panels/Tracks/Canyon/Lock").enabled);
 		Assert.True(Get<RawImage>("Menu/Panels/Tracks/Harbor/Lock").enabled);
 		Assert.Equal("1 000", Text("Menu/Panels/Tracks/Harbor/Lock/Rating"));
 		Run("click Menu/Panels/Tracks ChooseTrack.changeStateLeft", "frames 120");
-		float X(string card) => ((RectTransform)Host.Find("Menu/Panels/Tracks/" + card).transform).anchoredPosition.x;
 		Assert.InRange(X("Mountain"), -20, 20);
 		Assert.InRange(X("Canyon"), 1280, 1320);
 		Run("click Menu/Panels/Tracks ChooseTrack.changeStateRight", "click Menu/Panels/Tracks ChooseTrack.changeStateRight", "frames 120");

@@ -242,7 +242,11 @@ public class RaceTests : GameTest
 		Assert.Equal((1f, -1f), (h.GetValue, v.GetValue));
 		Assert.InRange(Get<RawImage>("Controls/Buttons/Accel").color.a, 0.29f, 0.32f);
 		Assert.Equal(1f, Get<CarController>("Player").BrakeInput);
-		Run("touch", "set Controls/Buttons GameObject.active false");
+		Run("touch", "click Controls/Buttons AxisUpdate.DownAxis false", "click Controls/Buttons AxisUpdate.UpAxis true", "frames 30");
+		Assert.Equal(1f, v.GetValue);
+		Run("click Controls/Buttons AxisUpdate.UpAxis false", "frames 30");
+		Assert.Equal(0f, v.GetValue);
+		Run("set Controls/Buttons GameObject.active false");
 		Assert.Equal((0f, 0f), (h.GetValue, v.GetValue));
 
 		Run("set Controls/Steer GameObject.active true", "click Controls/Steer AxisUpdateButtonType.LeftTurn true",
@@ -258,6 +262,11 @@ public class RaceTests : GameTest
 		Assert.Equal(new Vector3(1500, 200, 0), Host.Find("Controls/Swipe/InnerR").transform.position);
 		Run("touch 500 200 1500 200", "frames 1", "touch 500 210 1500 210", "frames 1");
 		Assert.Equal(1f, v.GetValue);
+		// A left steer, then one finger in the upper left eases the steering back to 0.
+		Run("touch", "frames 1", "touch 500 200", "frames 30");
+		Assert.Equal(-1f, h.GetValue);
+		Run("touch 500 900", "frames 12");
+		Assert.Equal(0f, h.GetValue);
 		Run("touch", "set Controls/Swipe GameObject.active false");
 		Assert.Equal((0f, 0f), (h.GetValue, v.GetValue));
 		Assert.False(Get<RawImage>("Controls/Swipe/InnerR").enabled);
@@ -288,6 +297,7 @@ public class RaceTests : GameTest
 		Race();
 		Run("click Controls/Buttons AxisUpdate.DownAxis true", "frames 30");
 		Assert.True(Host.Find("Player/HaloBrake").activeSelf);
+		Assert.True(Host.Find("Player/HaloBack").activeSelf);
 		Run("click Controls/Buttons AxisUpdate.DownAxis false", "frames 30");
 		Assert.False(Host.Find("Player/HaloBrake").activeSelf);
 		Assert.False(Host.Find("Player/HaloBack").activeSelf);
