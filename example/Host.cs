@@ -131,7 +131,7 @@ public static class Host
 	{
 		object target = Target(go, spec, out string name);
 		// One parameter takes the whole text; a method of k parameters takes k words, the last one the rest.
-		foreach (var m in target.GetType().GetMethods(All).Where(x => x.Name == name).OrderBy(x => x.GetParameters().Length))
+		foreach (var m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(x => x.Name == name).OrderBy(x => x.GetParameters().Length))
 		{
 			var ps = m.GetParameters();
 			var words = arg == null ? new string[0] : arg.Split(' ', Math.Max(ps.Length, 1), StringSplitOptions.RemoveEmptyEntries);

@@ -263,7 +263,8 @@ public static class Levels
 		panel.gameObject.AddComponent<PanelScalerOnAwake>();
 		panel.gameObject.SetActive(false);
 
-		// Car choice: the left container with the car's name, values, price and rating.
+		// Car choice: the left container with the car's name and values; beside it the rating, price, Buy and
+		// customizing buttons, which stay in rim and decal mode when the left container slides out.
 		var carsCanvas = Obj("CarsCanvas", null, typeof(Canvas));
 		var choose = Obj("ChooseCar", carsCanvas.transform, typeof(RectTransform));
 		var left = RT("Left", choose.transform);
@@ -279,11 +280,11 @@ public static class Levels
 				stat[i] + "Tuned_CarOnUI", Add<Slider>("Tuned", row, "maxValue", 10f), "Current_" + stat[i] + "T", Txt("Value", row, ""),
 				"Additive" + added[i], Txt("Added", row, "") });
 		}
-		var rating = Txt("Rating", left, "");
-		var price = Txt("Price", left, "");
-		var buy = Obj("Buy", left, typeof(Button));
+		var rating = Txt("Rating", choose.transform, "");
+		var price = Txt("Price", choose.transform, "");
+		var buy = Obj("Buy", choose.transform, typeof(Button));
 		Txt("Label", buy.transform, "Buy");
-		var custom = RT("Customize", left);
+		var custom = RT("Customize", choose.transform);
 		foreach (var b in new[] { "Rims", "Decals", "Paint", "Tuning" }) Txt(b, custom, b);
 		GameObject Btn(string n, string label) { var o = Obj(n, choose.transform, typeof(Button)); Txt("Label", o.transform, label); return o; }
 		GameObject next = Btn("Next", ">"), prev = Btn("Prev", "<"), ret = Btn("Return", "Back"), tuning = Btn("TuningPanel", "Tuning");
@@ -294,7 +295,9 @@ public static class Levels
 			"DissableOnTyuningMode", new[] { next, prev }, "GoAhead", goAhead, "GoAheadtext", Txt("Text", goAhead.transform, "GO!") });
 		Set(carousel, "CarChoosePanel", Add<ChooseCarPanel>(choose, fields.ToArray()));
 
+		// The music starts silent; Soundtrackcontroller fades it up to the saved volume.
 		var music = Obj("Music", null);
+		Add<AudioSource>(music, "volume", 0f);
 		Add<MusicPlayer>(music, "clips", new[] { new AudioClip { name = "Theme1" }, new AudioClip { name = "Theme2" }, new AudioClip { name = "Theme3" } });
 		music.AddComponent<Soundtrackcontroller>();
 

@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>The garage (level 1): car choice and purchases, customizing, settings, stats, like, ad, music, camera, values.</summary>
 public class GarageTests : GameTest
 {
-	const string CC = "CarsCanvas/ChooseCar", L = CC + "/Left/", Pop = "PopUp/Panel/Text", Rows = "Menu/Panels/Settings/Rows/";
+	const string CC = "CarsCanvas/ChooseCar", L = CC + "/Left/", C = CC + "/", Pop = "PopUp/Panel/Text", Rows = "Menu/Panels/Settings/Rows/";
 
 	/// <summary>Starts (or restarts, on the same data folder) the game with the main OBB in place, gives cash and rating (and more), then lets the loader open the garage.</summary>
 	void Garage(int cash = 0, int rating = 0, System.Action setup = null)
@@ -41,16 +41,16 @@ public class GarageTests : GameTest
 		Assert.False(Get<CarAIControl>("Coupe").driving);
 		Car("ChangeItem 1");
 		Assert.Equal("Coupe", Text(L + "Name"));
-		Assert.Equal(("400", "500", "5.5"), (Text(L + "Rating"), Text(L + "Price"), Text(L + "Acceleration/Value")));
-		Assert.Equal(Color.black, Col(L + "Price"));
+		Assert.Equal(("400", "500", "5.5"), (Text(C + "Rating"), Text(C + "Price"), Text(L + "Acceleration/Value")));
+		Assert.Equal(Color.black, Col(C + "Price"));
 		Assert.Equal("Coupe", Get<AutoCam>("CameraRig").Target.name);
 		Car("BuyCurrentItem");
 		Assert.True(Active("PopUp/Panel/Bool"));
 		Assert.Contains("Cost $500", Text(Pop));
 		Confirm();
 		Assert.Equal("500", Text("Menu/TopBar/Cash"));
-		Assert.False(Active(L + "Buy"));
-		Assert.True(Active(L + "Customize"));
+		Assert.False(Active(C + "Buy"));
+		Assert.True(Active(C + "Customize"));
 		Car("GoBack");
 		Assert.True(Active("Coupe"));
 		Assert.True(Get<CarAIControl>("Coupe").driving);
@@ -75,9 +75,9 @@ public class GarageTests : GameTest
 		Assert.True(Active("Coupe") && !Active("Hatchback"));
 		Assert.True(Active("Coupe/body/Rims2") && Active("Coupe/body/Decal3"));
 		Press(1);
-		Assert.False(Active(L + "Buy"));
+		Assert.False(Active(C + "Buy"));
 		Car("RimChooseMode true");
-		Assert.False(Active(L + "Buy"));
+		Assert.False(Active(C + "Buy"));
 	}
 
 	[Fact]
@@ -87,15 +87,18 @@ public class GarageTests : GameTest
 		Press(1);
 		Car("RimChooseMode true", "ChangeItem 1", "ChangeItem 1");
 		Assert.True(Active("Hatchback/body/Rims2") && !Active("Hatchback/body/Rims0"));
-		Assert.Equal(("200", "200"), (Text(L + "Price"), Text(L + "Rating")));
+		Assert.Equal(("200", "200"), (Text(C + "Price"), Text(C + "Rating")));
 		Car("BuyCurrentItem");
 		Assert.Contains("Rim", Text(Pop));
 		Confirm();
 		Assert.Equal("800", Text("Menu/TopBar/Cash"));
-		Assert.False(Active(L + "Buy"));
+		Assert.False(Active(C + "Buy"));
 		Car("DecalChooseMode true", "ChangeItem 2");
-		Assert.Equal(("100", "100"), (Text(L + "Price"), Text(L + "Rating")));
-		Assert.True(Active(L + "Buy"));
+		// The left container slides out and switches off; the price, rating and Buy beside it stay.
+		Do("frames 300");
+		Assert.False(Active(L + "Name"));
+		Assert.Equal(("100", "100"), (Text(C + "Price"), Text(C + "Rating")));
+		Assert.True(Active(C + "Price") && Active(C + "Rating") && Active(C + "Buy"));
 		Car("ChangeColor");
 		Assert.Equal(Color.red, Get<Renderer>("Hatchback/body").material.color);
 		Car("GoBack", "RimChooseMode true");
@@ -144,7 +147,7 @@ public class GarageTests : GameTest
 		UserData.AddCash(500);
 		Car("ChangeItem 0", "BuyCurrentItem");
 		Assert.Equal("You do not have enough rating", Text(Pop));
-		Assert.Equal(Color.red, Col(L + "Rating"));
+		Assert.Equal(Color.red, Col(C + "Rating"));
 		Assert.False(UserData.isCarAvialable("Coupe"));
 		UserData.AddRating(1);
 		Car("ChangeItem 0", "BuyCurrentItem");
@@ -283,9 +286,14 @@ public class GarageTests : GameTest
 		var source = Get<AudioSource>("Music");
 		Assert.True(source.isPlaying && source.loop);
 		Assert.StartsWith("Theme", source.clip.name);
-		Assert.True(source.volume < 1f);
+		Assert.InRange(source.volume, 0.001f, 0.1f);
 		Do("frames 600");
 		Assert.Equal(0.3f, source.volume, 2);
+		// The source starts silent, so a saved 0 plays at 0.
+		Garage(setup: () => UserData.SetVolume(0));
+		Do("frames 60");
+		Assert.True(Get<AudioSource>("Music").isPlaying);
+		Assert.Equal(0f, Get<AudioSource>("Music").volume);
 	}
 
 	[Fact]

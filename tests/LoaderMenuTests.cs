@@ -1,5 +1,10 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -69,18 +74,49 @@ public class LoaderMenuTests : GameTest
 	}
 
 	// Job 2
+	/// <summary>A local web server that sends its length, then the file in four parts a fifth of a second apart.</summary>
+	static string SlowServer(byte[] file)
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		// The server answers on its own thread while the test plays frames.
+		new Thread(() =>
+		{
+			using (var client = listener.AcceptTcpClient())
+			using (var stream = client.GetStream())
+			{
+				stream.Read(new byte[4096], 0, 4096);
+				stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + file.Length + "\r\nConnection: close\r\n\r\n"));
+				for (int i = 0; i < 4; i++)
+				{
+					Thread.Sleep(200);
+					stream.Write(file, i * file.Length / 4, file.Length / 4);
+				}
+			}
+			listener.Stop();
+		}) { IsBackground = true }.Start();
+		return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/main.obb";
+	}
+
 	[Fact]
 	public void DownloadWritesTheObbThenOpensGarage()
 	{
 		Run("frames 2");
 		Assert.Equal("Download cache (24mb)", Text("Loader/CacheText"));
 		Assert.Equal(1f, Get<CanvasGroup>("Loader/CacheText").alpha);
-		string source = Path.Combine(Engine.DataFolder, "source.obb");
-		File.WriteAllBytes(source, new byte[] { 7, 7, 7 });
-		ChooseUrl(new System.Uri(source).AbsoluteUri);
-		Assert.StartsWith("file://", Text("Loader/CacheText"));
-		Run("click Loader/CacheText CacheText.StartDownload", "frames 90");
-		Assert.Equal(new byte[] { 7, 7, 7 }, File.ReadAllBytes(Obb()));
+		var file = Enumerable.Range(0, 4000).Select(i => (byte)i).ToArray();
+		ChooseUrl(SlowServer(file));
+		Assert.StartsWith("http://", Text("Loader/CacheText"));
+		Run("click Loader/CacheText CacheText.StartDownload");
+		var shown = new List<string>();
+		for (int i = 0; i < 3000 && !File.Exists(Obb()); i++)
+		{
+			Run("frames 1");
+			shown.Add(Text("Loader/CacheText"));
+		}
+		Assert.Contains(shown, t => t.StartsWith("Downloading: ") && t != "Downloading: 0 %" && t != "Downloading: 100 %");
+		Assert.Equal(file, File.ReadAllBytes(Obb()));
+		Run("frames 40");
 		Assert.Equal(0f, Get<CanvasGroup>("Loader/CacheText").alpha);
 		Run("click Download DownloadObbExample.__loadMainLevel x", "frames 70");
 		Assert.Equal("Garage", Application.loadedLevelName);
@@ -97,6 +133,11 @@ public class LoaderMenuTests : GameTest
 		Assert.StartsWith("wwww error", Text("Loader/CacheText"));
 		Assert.False(File.Exists(Obb()));
 		Assert.Equal("Loader", Application.loadedLevelName);
+		// A text that is no URL ends as the download's error too.
+		Host.Start(0);
+		ChooseUrl("not-a-url");
+		Run("click Loader/CacheText CacheText.StartDownload", "frames 30");
+		Assert.StartsWith("wwww error", Text("Loader/CacheText"));
 	}
 
 	// Job 3
@@ -114,6 +155,7 @@ public class LoaderMenuTests : GameTest
 	{
 		Run("frames 1");
 		Assert.Contains("[Chat] connected 유저명", Printed);
+		Assert.True(Get<Message>("Message").enabled);
 		Assert.EndsWith("True", Run("click Message Message.sendMessage hello chat"));
 		Run("click Message Message.loadFriendMessageHistory 유저명", "click Message Message.toast hi");
 		Assert.True(Printed.Count(l => l == "[Chat] 유저명: hello chat") >= 2);

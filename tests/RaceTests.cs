@@ -54,6 +54,8 @@ public class RaceTests : GameTest
 		Assert.True(Get<Animator>("HUD").GetBool("CPreached"));
 		Run("frames 70");
 		Assert.False(Get<Animator>("HUD").GetBool("CPreached"));
+		// A race ends by driving: no button reaches the manager's private end.
+		Assert.StartsWith("error: no method", Run("click Level Level.EndRace"));
 		// A gate counts once.
 		Run("set Player Transform.position 6,0,45", "frames 60");
 		Assert.Equal(1, P.CheckpointsReached);

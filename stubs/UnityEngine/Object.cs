@@ -111,6 +111,8 @@ namespace UnityEngine
 			}
 			var ctor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 			var c = (Component)(ctor != null ? ctor.Invoke(null) : RuntimeHelpers.GetUninitializedObject(t));
+			// No constructor ran, so no field initializer either: a behaviour starts enabled.
+			if (ctor == null && c is Behaviour b) b.m_enabled = true;
 			c.gameObject = this;
 			components.Add(c);
 			if (!Engine.building && activeInHierarchy && c is MonoBehaviour mb) Engine.Wake(mb);
@@ -146,7 +148,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool m_enabled = true;
+		internal bool m_enabled = true;
 		public bool enabled
 		{
 			get { return m_enabled; }

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -11,10 +12,11 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<byte[]> task;
+		long received, length;
 
 		public WWW(string url)
 		{
-			if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) { task = client.GetByteArrayAsync(url); return; }
+			if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) { task = Task.Factory.StartNew(() => Download(url), TaskCreationOptions.LongRunning); return; }
 			// A file on the device is read at once.
 			try { task = Task.FromResult(File.ReadAllBytes(new Uri(url).LocalPath)); }
 			catch (Exception e) { task = Task.FromException<byte[]>(e); }
@@ -22,7 +24,16 @@ namespace UnityEngine
 
 		/// <summary>Each look waits up to a frame's real time (1/60 s), as a device's frame would let the transfer go on.</summary>
 		public bool isDone { get { return ((IAsyncResult)task).AsyncWaitHandle.WaitOne(16) || task.IsCompleted; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
+		/// <summary>The bytes received against the length the server sent (0 while that is unknown).</summary>
+		public float progress
+		{
+			get
+			{
+				if (isDone) return 1f;
+				long total = Interlocked.Read(ref length);
+				return total > 0 ? (float)Interlocked.Read(ref received) / total : 0f;
+			}
+		}
 		public string error
 		{
 			get
@@ -33,6 +44,31 @@ namespace UnityEngine
 			}
 		}
 		public byte[] bytes { get { return isDone && error == null ? task.Result : null; } }
+
+		/// <summary>
+		/// On its own thread, as a device's download runs: reads the response as a stream, counting what has
+		/// come. A text that is no URL ends as the task's error.
+		/// </summary>
+		byte[] Download(string url)
+		{
+			using (var response = client.Send(new HttpRequestMessage(HttpMethod.Get, url), HttpCompletionOption.ResponseHeadersRead))
+			{
+				response.EnsureSuccessStatusCode();
+				Interlocked.Exchange(ref length, response.Content.Headers.ContentLength ?? 0);
+				using (var stream = response.Content.ReadAsStream())
+				{
+					var data = new MemoryStream();
+					var buffer = new byte[16384];
+					int n;
+					while ((n = stream.Read(buffer, 0, buffer.Length)) > 0)
+					{
+						data.Write(buffer, 0, n);
+						Interlocked.Add(ref received, n);
+					}
+					return data.ToArray();
+				}
+			}
+		}
 		public void Dispose() { }
 	}
 
