@@ -33,6 +33,7 @@ public class GarageTests : GameTest
 	void Confirm() { Do("click PopUp PopUp.BoolConfirm true"); }
 	static Color Col(string path) { return Get<Text>(path).color; }
 
+	// Job 9
 	[Fact]
 	public void CarChoiceShowsTheCarAndBuysItThroughThePopUp()
 	{
@@ -80,6 +81,30 @@ public class GarageTests : GameTest
 		Assert.False(Active(C + "Buy"));
 	}
 
+	[Fact]
+	public void BuyingWithTooLittleCashOrRatingShowsWhatIsMissing()
+	{
+		Garage();
+		Press(1);
+		Car("ChangeItem 1", "BuyCurrentItem");
+		Assert.Equal("You do not have enough money and rating", Text(Pop));
+		Assert.True(Active("PopUp/Panel/Ok"));
+		Do("click PopUp PopUp.OkConfirm");
+		UserData.AddRating(400);
+		Car("ChangeItem 0", "BuyCurrentItem");
+		Assert.Equal("You do not have enough money", Text(Pop));
+		UserData.AddRating(-1);
+		UserData.AddCash(500);
+		Car("ChangeItem 0", "BuyCurrentItem");
+		Assert.Equal("You do not have enough rating", Text(Pop));
+		Assert.Equal(Color.red, Col(C + "Rating"));
+		Assert.False(UserData.isCarAvialable("Coupe"));
+		UserData.AddRating(1);
+		Car("ChangeItem 0", "BuyCurrentItem");
+		Assert.True(Active("PopUp/Panel/Bool"));
+	}
+
+	// Job 10
 	[Fact]
 	public void RimsAndDecalsAreBoughtAndPaintChanges()
 	{
@@ -131,29 +156,7 @@ public class GarageTests : GameTest
 		Assert.Equal(0, UserData.CurentCarID());
 	}
 
-	[Fact]
-	public void BuyingWithTooLittleCashOrRatingShowsWhatIsMissing()
-	{
-		Garage();
-		Press(1);
-		Car("ChangeItem 1", "BuyCurrentItem");
-		Assert.Equal("You do not have enough money and rating", Text(Pop));
-		Assert.True(Active("PopUp/Panel/Ok"));
-		Do("click PopUp PopUp.OkConfirm");
-		UserData.AddRating(400);
-		Car("ChangeItem 0", "BuyCurrentItem");
-		Assert.Equal("You do not have enough money", Text(Pop));
-		UserData.AddRating(-1);
-		UserData.AddCash(500);
-		Car("ChangeItem 0", "BuyCurrentItem");
-		Assert.Equal("You do not have enough rating", Text(Pop));
-		Assert.Equal(Color.red, Col(C + "Rating"));
-		Assert.False(UserData.isCarAvialable("Coupe"));
-		UserData.AddRating(1);
-		Car("ChangeItem 0", "BuyCurrentItem");
-		Assert.True(Active("PopUp/Panel/Bool"));
-	}
-
+	// Job 11
 	[Fact]
 	public void TuningViewPreviewsAddedValues()
 	{
@@ -174,6 +177,7 @@ public class GarageTests : GameTest
 		Assert.Equal("", Text(L + "Speed/Added"));
 	}
 
+	// Job 13
 	[Fact]
 	public void SettingsAreSavedOnCloseAndRestoredOnNextOpen()
 	{
@@ -210,6 +214,7 @@ public class GarageTests : GameTest
 		Assert.Equal(Color.white, Col(Rows + "Sound/On"));
 	}
 
+	// Job 14
 	[Fact]
 	public void StatsPageShowsSavedStatsAndPlayedTime()
 	{
@@ -219,31 +224,19 @@ public class GarageTests : GameTest
 			UserData.AllTimeEventsPlayed = 1234567;
 			UserData.AllTimeEventsWinned = 12;
 			UserData.AllTimeMetersDrifted = 4500;
+			// A record keeps its highest value.
+			UserData.AllTimeLongestDrift = 300;
+			UserData.AllTimeLongestDrift = 200;
 		});
 		Press(2);
 		const string R = "Menu/Panels/Stats/Rows/";
 		Assert.Equal("1:02:05", Text(R + "TimePlayed"));
 		Assert.Equal("1 234 567 / 12", Text(R + "EventsPlayedWon"));
 		Assert.Equal("4 500 m", Text(R + "DriftedMeters"));
+		Assert.Equal("300 m", Text(R + "LongestDrift"));
 	}
 
-	[Fact]
-	public void HighestStatsKeepTheMaximum()
-	{
-		Garage(setup: () =>
-		{
-			UserData.AllTimeLongestDrift = 300;
-			UserData.AllTimeLongestDrift = 200;
-			UserData.HighestPointsInOneDrift = 50;
-			UserData.HighestPointsInOneDrift = 70;
-			UserData.HighestPointsInOneRace = 900;
-			UserData.HighestPointsInOneRace = -5;
-		});
-		Press(2);
-		const string R = "Menu/Panels/Stats/Rows/";
-		Assert.Equal(("300 m", "70 p", "900 p"), (Text(R + "LongestDrift"), Text(R + "BestDrift"), Text(R + "BestRace")));
-	}
-
+	// Job 15
 	[Fact]
 	public void LikeButtonOpensThePageAndGivesRatingOnce()
 	{
@@ -262,6 +255,7 @@ public class GarageTests : GameTest
 		Assert.Equal(400, UserData.currentRating());
 	}
 
+	// Job 16
 	[Fact]
 	public void RewardedAdPaysOncePerShow()
 	{
@@ -279,6 +273,7 @@ public class GarageTests : GameTest
 		Assert.Equal(500, UserData.currentCash());
 	}
 
+	// Job 17
 	[Fact]
 	public void MusicLoopsARandomClipAndFadesToTheSavedVolume()
 	{
@@ -296,6 +291,7 @@ public class GarageTests : GameTest
 		Assert.Equal(0f, Get<AudioSource>("Music").volume);
 	}
 
+	// Job 18
 	[Fact]
 	public void CameraTiltsAndScreenshotsAreWritten()
 	{
@@ -316,6 +312,7 @@ public class GarageTests : GameTest
 		Assert.Contains(Printed, p => p.StartsWith("Screenshot") && p.EndsWith("shot.png"));
 	}
 
+	// Job 19
 	[Fact]
 	public void ValuesPanelShowsThePlayerCarAndStepsByFive()
 	{

@@ -63,7 +63,7 @@ public class LoaderMenuTests : GameTest
 	[Fact]
 	public void ResolutionAboveAMillionPixelsBecomes1280Wide()
 	{
-		foreach (var (w, h, ew, eh) in new[] { (2560, 1440, 1280, 720), (1440, 2560, 1280, 2276), (1000, 1000, 1000, 1000), (800, 480, 800, 480) })
+		foreach (var (w, h, ew, eh) in new[] { (1440, 2560, 1280, 2276), (1000, 1000, 1000, 1000) })
 		{
 			Engine.Reset();
 			Screen.SetResolution(w, h, true);

@@ -34,6 +34,7 @@ public class RaceTests : GameTest
 		Run("set Player Transform.position 6,0,45", "set Player Rigidbody.velocity 0,0,20", "frames 180");
 	}
 
+	// Job 20
 	[Fact]
 	public void RaceThroughConesEndsAtLastCheckpointAndCountsInStats()
 	{
@@ -90,6 +91,7 @@ public class RaceTests : GameTest
 		Assert.True(Host.Find("Player/Headlights").activeSelf);
 	}
 
+	// Job 21
 	[Fact]
 	public void DriftIsBankedAfterOneAndAHalfSecondsTimesTheConeMultiplier()
 	{
@@ -99,27 +101,17 @@ public class RaceTests : GameTest
 		Assert.Equal(2, P.bonusMultyply);
 		StopDrift();
 		int pending = (int)F(P, "m_points");
-		Assert.True(pending > 0);
+		int meters = P.CurrMetersDrifting;
+		Assert.True(pending > 0 && meters > 0);
 		Run("frames 84");
 		Assert.Equal(0, P.collectedpoints);
 		Run("frames 12");
 		Assert.Equal(2 * pending, P.m_collectedpoints);
 		Assert.Equal(1, P.bonusMultyply);
 		Assert.Equal(2 * pending / 10 * 10, UserData.HighestPointsInOneDrift);
-		Assert.Equal("Player", Level.Instance.Ranking.FirststPlaceName);
-	}
-
-	[Fact]
-	public void LongestDriftRecordsTheBankedDriftsLength()
-	{
-		Race();
-		Drift();
-		Run("frames 60");
-		StopDrift();
-		int meters = P.CurrMetersDrifting;
-		Run("frames 100");
-		Assert.True(meters > 0);
+		// The longest drift is the one just banked.
 		Assert.Equal(meters, UserData.AllTimeLongestDrift);
+		Assert.Equal("Player", Level.Instance.Ranking.FirststPlaceName);
 	}
 
 	[Fact]
@@ -194,6 +186,7 @@ public class RaceTests : GameTest
 			(three.FirststPlaceName, three.FirststPlace, three.SecondPlaceName, three.SecondPlace, three.ThirdPlaceName, three.ThirdPlace));
 	}
 
+	// Job 22
 	[Fact]
 	public void AiBanksTimesLevelHardlessAfterGraceAndStopsAtFinish()
 	{
@@ -216,6 +209,7 @@ public class RaceTests : GameTest
 		Assert.False(Get<CarAIControl>("AI1").driving);
 	}
 
+	// Job 23
 	[Fact]
 	public void RayAiReversesFromHazardThenUnsticksToWaypoint()
 	{
@@ -234,6 +228,7 @@ public class RaceTests : GameTest
 		Assert.Equal(new Vector3(0, 0, 20), Host.Find("AI1").transform.position);
 	}
 
+	// Job 24
 	[Fact]
 	public void ControlSchemesFeedAxesAndMarkersAndZeroOnDisable()
 	{
@@ -281,6 +276,7 @@ public class RaceTests : GameTest
 		Assert.Empty(Engine.Errors);
 	}
 
+	// Job 25
 	[Fact]
 	public void RadarDotFollowsSteeringAndThrottle()
 	{
@@ -293,6 +289,7 @@ public class RaceTests : GameTest
 		Assert.Equal(Vector2.zero, radar.anchoredPosition);
 	}
 
+	// Job 26
 	[Fact]
 	public void BrakeHalosAndBlobShadowFollowTheCars()
 	{
@@ -316,6 +313,7 @@ public class RaceTests : GameTest
 		Assert.Equal(0f, ((Material)F(blob, "blobLight")).color.a, 2);
 	}
 
+	// Job 27
 	[Fact]
 	public void SlowMotionSlowsTimeThenEndsWhenTheMeterEmpties()
 	{
@@ -335,6 +333,7 @@ public class RaceTests : GameTest
 		Assert.Equal(Color.white, Get<Image>("HUD/SlowMo").color);
 	}
 
+	// Job 28
 	[Fact]
 	public void SteeringWheelSuspensionAndDetachedSkidTrail()
 	{
@@ -352,6 +351,7 @@ public class RaceTests : GameTest
 		Assert.Null(Engine.Find("Skid"));
 	}
 
+	// Job 29
 	[Fact]
 	public void WaypointMarkersSwitchToAnArrowOffScreen()
 	{
@@ -369,6 +369,7 @@ public class RaceTests : GameTest
 		Assert.Equal((0.05f, 0.5f), (off.localPosition.x, off.localPosition.y));
 	}
 
+	// Job 30
 	[Fact]
 	public void ReflectionProbesSetShaderGlobalsAndReceiverSizes()
 	{
@@ -382,6 +383,7 @@ public class RaceTests : GameTest
 		Assert.Equal(Mathf.Sqrt(21), Get<CubeProbe>("Track/Probes").Recievers[0].Size, 3);
 	}
 
+	// Job 31
 	[Fact]
 	public void SmallBehavioursOfLoaderTrackAndGarage()
 	{

@@ -9,8 +9,6 @@ namespace com.google.MessengerSample
     {
         static SendBirdMessenger instance;
 
-        public string userId;
-        public string gameObjectName;
         public string connectedUser;
         // Sent messages as (user, content), oldest first.
         public List<KeyValuePair<string, string>> history = new List<KeyValuePair<string, string>>();
@@ -22,8 +20,6 @@ namespace com.google.MessengerSample
 
         public bool initMessageManager(string userId, string appId, string config, string gameObjectName)
         {
-            this.userId = userId;
-            this.gameObjectName = gameObjectName;
             Print("init " + userId + " app " + appId + " (" + config + ")");
             return true;
         }

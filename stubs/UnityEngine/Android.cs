@@ -11,15 +11,9 @@ namespace UnityEngine
 		internal object instance;
 
 		internal AndroidJavaObject() { }
-		public AndroidJavaObject(string className, params object[] args)
-		{
-			type = AndroidJavaClass.Resolve(className);
-			instance = Activator.CreateInstance(type, args);
-		}
 
 		public void Call(string methodName, params object[] args) { Invoke(instance, methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(instance, methodName, args)); }
-		public void CallStatic(string methodName, params object[] args) { Invoke(null, methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(null, methodName, args)); }
 		public void Dispose() { }
 

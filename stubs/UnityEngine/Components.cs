@@ -15,11 +15,9 @@ namespace UnityEngine
 	/// <summary>A box of the given size around the object (scaled, not rotated).</summary>
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
-		public Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(transform.lossyScale, size)); } }
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(transform.lossyScale, size)); } }
 		public Rigidbody attachedRigidbody
 		{
 			get { for (var t = transform; t != null; t = t.parent) { var r = t.GetComponent<Rigidbody>(); if (r) return r; } return null; }
@@ -31,15 +29,11 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct RaycastHit
 	{
 		public float distance { get; internal set; }
-		public Collider collider { get; internal set; }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics
@@ -48,7 +42,7 @@ namespace UnityEngine
 
 		static Collider[] Live()
 		{
-			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToArray();
+			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).ToArray();
 		}
 
 		/// <summary>One fixed step: bodies move by their velocity, then overlapping boxes get trigger or collision messages.</summary>
@@ -105,7 +99,7 @@ namespace UnityEngine
 				var b = c.bounds;
 				if (b.Contains(ray.origin) || !b.IntersectRay(ray, out float d) || d > best) continue;
 				best = d; any = true;
-				hit = new RaycastHit { distance = d, collider = c };
+				hit = new RaycastHit { distance = d };
 			}
 			return any;
 		}
@@ -114,8 +108,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Material() { }
-		public Material(Material source) { color = source.color; name = source.name; }
 	}
 
 	public class MaterialPropertyBlock
@@ -127,13 +119,8 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material m_material;
-		public Material sharedMaterial;
-		/// <summary>The renderer's own copy of its shared material, made on first use as in Unity.</summary>
-		public Material material
-		{
-			get { return m_material ?? (m_material = sharedMaterial != null ? new Material(sharedMaterial) : new Material()); }
-			set { m_material = value; }
-		}
+		/// <summary>The renderer's own material, made on first use.</summary>
+		public Material material { get { return m_material ?? (m_material = new Material()); } }
 		public Vector3 size = Vector3.one;
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(transform.lossyScale, size)); } }
 		readonly Dictionary<int, MaterialPropertyBlock> blocks = new Dictionary<int, MaterialPropertyBlock>();

@@ -85,7 +85,6 @@ namespace UnityEngine
 				RunStarts();
 			}
 			foreach (var mb in Behaviours()) if (mb.started) Send(mb, "Update");
-			foreach (var mb in Behaviours()) if (mb.started) Send(mb, "LateUpdate");
 			RunCoroutines();
 			GuiLabels.Clear();
 			foreach (var mb in Behaviours()) Send(mb, "OnGUI");
@@ -112,7 +111,7 @@ namespace UnityEngine
 		/// <summary>An object by name or "parent/child" path, inactive ones too when asked.</summary>
 		public static GameObject Find(string path, bool includeInactive = true)
 		{
-			var parts = path.Trim('/').Split('/');
+			var parts = path.Split('/');
 			foreach (var go in objects.ToArray())
 			{
 				if (go.destroyed || go.name != parts[parts.Length - 1] || (!includeInactive && !go.activeInHierarchy)) continue;
@@ -123,7 +122,7 @@ namespace UnityEngine
 					t = t.parent;
 					if (t == null || t.name != parts[i]) break;
 				}
-				if (i < 0 && (!path.StartsWith("/") || t.parent == null)) return go;
+				if (i < 0) return go;
 			}
 			return null;
 		}
@@ -237,7 +236,7 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
 			var c = new Coroutine { owner = owner, methodName = name };
-			c.stack.Push(routine);
+			c.routine = routine;
 			coroutines.Add(c);
 			Step(c);
 			return c;
@@ -253,23 +252,12 @@ namespace UnityEngine
 		static void Step(Coroutine c)
 		{
 			if (c.wait is WaitForSeconds w && Time.time < w.until) return;
-			if (c.wait is Coroutine inner && !inner.done) return;
-			if (c.wait is AsyncOperation op && !op.isDone) return;
-			if (c.wait is WWW www && !www.isDone) return;
-			c.wait = null;
-			while (c.stack.Count > 0)
-			{
-				bool more;
-				try { more = c.stack.Peek().MoveNext(); }
-				catch (Exception e) { LogException(e); c.done = true; return; }
-				if (!more) { c.stack.Pop(); continue; }
-				object y = c.stack.Peek().Current;
-				if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
-				if (y is WaitForSeconds ws) ws.until = Time.time + ws.seconds;
-				c.wait = y;
-				return;
-			}
-			c.done = true;
+			bool more;
+			try { more = c.routine.MoveNext(); }
+			catch (Exception e) { LogException(e); c.done = true; return; }
+			if (!more) { c.done = true; return; }
+			if (c.routine.Current is WaitForSeconds ws) ws.until = Time.time + ws.seconds;
+			c.wait = c.routine.Current;
 		}
 	}
 
@@ -283,7 +271,6 @@ namespace UnityEngine
 	{
 		internal int level;
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	public static class Time
@@ -375,8 +362,7 @@ namespace UnityEngine
 		internal static int level = 5;
 		public static string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
 		public static int GetQualityLevel() { return level; }
-		public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Mathf.Clamp(index, 0, names.Length - 1); }
+		public static void SetQualityLevel(int index) { level = Mathf.Clamp(index, 0, names.Length - 1); }
 	}
 
 	/// <summary>Key-value settings kept in a file under persistentDataPath; Save (and quit) writes it.</summary>
@@ -406,9 +392,6 @@ namespace UnityEngine
 				Uri.EscapeDataString(Convert.ToString(kv.Value, System.Globalization.CultureInfo.InvariantCulture))));
 		}
 
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); }
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }

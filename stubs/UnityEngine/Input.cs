@@ -16,7 +16,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
@@ -60,7 +59,7 @@ namespace UnityEngine
 				var next = new List<Touch>();
 				for (int i = 0; i < pendingTouch.Length; i++)
 				{
-					var t = new Touch { fingerId = i, position = pendingTouch[i], phase = TouchPhase.Began };
+					var t = new Touch { position = pendingTouch[i], phase = TouchPhase.Began };
 					if (i < current.Count)
 					{
 						t.deltaPosition = pendingTouch[i] - current[i].position;

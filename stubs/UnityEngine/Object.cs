@@ -54,8 +54,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; internal set; }
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] types)
+		public GameObject(string name)
 		{
 			this.name = name;
 			transform = new Transform();
@@ -63,7 +62,6 @@ namespace UnityEngine
 			components.Add(transform);
 			Engine.objects.Add(this);
 			if (Engine.building) Engine.built.Add(this);
-			foreach (var t in types) AddComponent(t);
 		}
 
 		public GameObject gameObject { get { return this; } }
@@ -81,7 +79,6 @@ namespace UnityEngine
 			else if (!was && activeInHierarchy) Engine.Activated(this);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type t) { return components.FirstOrDefault(t.IsInstanceOfType); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
@@ -102,8 +99,7 @@ namespace UnityEngine
 		public Component AddComponent(Type t)
 		{
 			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var need in new[] { r.m_Type0, r.m_Type1 })
-					if (need != null && GetComponent(need) == null) AddComponent(need);
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			if (t == typeof(RectTransform))
 			{
 				if (!(transform is RectTransform)) transform.BecomeRect();
@@ -140,8 +136,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string method, object value = null) { gameObject.SendMessage(method, value); }
 	}
@@ -164,7 +158,7 @@ namespace UnityEngine
 
 	public class Coroutine
 	{
-		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal MonoBehaviour owner;
 		internal string methodName;
 		internal object wait;
@@ -184,7 +178,6 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, r, methodName);
 		}
 		public void StopCoroutine(string methodName) { foreach (var c in Engine.coroutines) if (c.owner == this && c.methodName == methodName) c.done = true; }
-		public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -195,9 +188,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1;
+		public Type m_Type0;
 		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
 	}
 	public class UnityException : Exception { public UnityException(string message) : base(message) { } }
 }

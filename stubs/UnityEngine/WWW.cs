@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<byte[]> task;
@@ -69,7 +69,6 @@ namespace UnityEngine
 				}
 			}
 		}
-		public void Dispose() { }
 	}
 
 	static class Png
