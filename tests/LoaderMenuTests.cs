@@ -85,7 +85,8 @@ public class LoaderMenuTests : GameTest
 			using (var client = listener.AcceptTcpClient())
 			using (var stream = client.GetStream())
 			{
-				stream.Read(new byte[4096], 0, 4096);
+				var request = new StreamReader(stream);
+				while (!string.IsNullOrEmpty(request.ReadLine())) { }
 				stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + file.Length + "\r\nConnection: close\r\n\r\n"));
 				for (int i = 0; i < 4; i++)
 				{
