@@ -73,7 +73,6 @@ public class LoaderMenuTests : GameTest
 		}
 	}
 
-	// Job 2
 	/// <summary>A local web server that sends its length, then the file in four parts a fifth of a second apart.</summary>
 	static string SlowServer(byte[] file)
 	{
@@ -99,6 +98,7 @@ public class LoaderMenuTests : GameTest
 		return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/main.obb";
 	}
 
+	// Job 2
 	[Fact]
 	public void DownloadWritesTheObbThenOpensGarage()
 	{

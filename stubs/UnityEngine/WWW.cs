@@ -29,7 +29,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (isDone) return 1f;
+				if (task.IsCompleted) return 1f;
 				long total = Interlocked.Read(ref length);
 				return total > 0 ? (float)Interlocked.Read(ref received) / total : 0f;
 			}
