@@ -237,8 +237,7 @@ public class AxisUpdateSwipe : MonoBehaviour
                 }
             }
             deltaSwipe = Mathf.Clamp(deltaSwipe, -1, 1);
-            // When the sum is zero, the vertical axis keeps its previous value.
-            if (deltaSwipe != 0) { DowUpnaxis.Update(deltaSwipe); }       
+            DowUpnaxis.Update(deltaSwipe);
             LeftRightaxis.Update(Mathf.MoveTowards(LeftRightaxis.GetValue, 0, returnToCentreSpeed * Time.deltaTime));
 
             // Markers point up while driving forward or standing still, and flip to 180 when

@@ -263,6 +263,10 @@ public class ChooseCarPanel : MonoBehaviour {
                 if (TyuningPanel.activeSelf)
                 {
                     TyuningPanel.SetActive(false);
+                    for (int i = 0; i < DissableOnTyuningMode.Length; i++)
+                    {
+                        DissableOnTyuningMode[i].SetActive(true);
+                    }
                 }
             }
         }

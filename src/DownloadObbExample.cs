@@ -69,6 +69,7 @@ public class DownloadObbExample : MonoBehaviour {
 		{
 			dStatus = "wwww error "+ www.error;
 			yield return new WaitForSeconds(5f);
+			downloadStarted = false;
 		}else{
 			Directory.CreateDirectory(GooglePlayDownloader.GetExpansionFilePath()); //must have directory or else will crash
 			byte[] bytes = www.bytes;
@@ -80,6 +81,7 @@ public class DownloadObbExample : MonoBehaviour {
 			if(bytes!=null)
 				File.WriteAllBytes(GooglePlayDownloader.GetMainOBBPath_ifNoExist(GooglePlayDownloader.GetExpansionFilePath()), bytes);	
 		}
+			www.Dispose();
 			yield return new WaitForSeconds(.5f);
 			GooglePlayDownloader.resetPath();
 	}

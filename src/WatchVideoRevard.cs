@@ -39,7 +39,10 @@ public class WatchVideoRevard : MonoBehaviour {
 
     public void Show()
     {
+        // One handler at most, and only while an ad is ready to open.
+        GoogleMobileAd.OnInterstitialOpened -= ADOpened;
+        if (Inited)
+            GoogleMobileAd.OnInterstitialOpened += ADOpened;
         AdmobAd.Instance.Show();
-        GoogleMobileAd.OnInterstitialOpened += ADOpened;
     }
 }

@@ -262,11 +262,14 @@ public class GarageTests : GameTest
 		Garage();
 		Do("frames 100");
 		Assert.True(Get<RectTransform>("Menu/Ad").anchoredPosition.x > -5);
-		Do("click Menu/Ad WatchVideoRevard.Show", "frames 2");
+		// Two taps before the ad opens pay once.
+		Do("click Menu/Ad WatchVideoRevard.Show", "click Menu/Ad WatchVideoRevard.Show", "frames 1");
 		Assert.Contains("[Ads] interstitial opened", Printed);
 		Assert.Equal("You got 500$", Text(Pop));
 		Assert.Equal("500", Text("Menu/TopBar/Cash"));
-		Do("frames 120");
+		// A tap while the next ad loads opens none, and pays nothing when a later ad opens.
+		Do("click Menu/Ad WatchVideoRevard.Show", "frames 120");
+		Assert.Contains("[Ads] show interstitial: not ready", Printed);
 		Assert.True(Get<RectTransform>("Menu/Ad").anchoredPosition.x < -290);
 		Do("click Ads AdmobAd.Show", "frames 2");
 		Assert.Equal(2, Printed.Count(p => p == "[Ads] interstitial opened"));

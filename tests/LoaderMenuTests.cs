@@ -125,7 +125,7 @@ public class LoaderMenuTests : GameTest
 	}
 
 	[Fact]
-	public void FailedDownloadAfterTenSecondsShowsErrorAndWritesNothing()
+	public void FailedDownloadAfterTenSecondsShowsErrorWritesNothingAndTriesAgain()
 	{
 		ChooseUrl(new System.Uri(Path.Combine(Engine.DataFolder, "missing.obb")).AbsoluteUri);
 		Run("frames 590");
@@ -139,6 +139,11 @@ public class LoaderMenuTests : GameTest
 		ChooseUrl("not-a-url");
 		Run("click Loader/CacheText CacheText.StartDownload", "frames 30");
 		Assert.StartsWith("wwww error", Text("Loader/CacheText"));
+		// After the error's 5 s the download starts again by itself, past 10 s, from the URL now chosen.
+		File.WriteAllBytes(Path.Combine(Engine.DataFolder, "main.obb"), new byte[] { 7 });
+		ChooseUrl(new System.Uri(Path.Combine(Engine.DataFolder, "main.obb")).AbsoluteUri);
+		Run("frames 600");
+		Assert.Equal(new byte[] { 7 }, File.ReadAllBytes(Obb()));
 	}
 
 	// Job 3

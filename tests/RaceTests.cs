@@ -259,6 +259,9 @@ public class RaceTests : GameTest
 		Assert.Equal(new Vector3(1500, 200, 0), Host.Find("Controls/Swipe/InnerR").transform.position);
 		Run("touch 500 200 1500 200", "frames 1", "touch 500 210 1500 210", "frames 1");
 		Assert.Equal(1f, v.GetValue);
+		// Swiping the total back to exactly zero returns the throttle to neutral.
+		Run("touch 500 200 1500 210", "frames 1");
+		Assert.Equal(0f, v.GetValue);
 		// A left steer, then one finger in the upper left eases the steering back to 0.
 		Run("touch", "frames 1", "touch 500 200", "frames 30");
 		Assert.Equal(-1f, h.GetValue);

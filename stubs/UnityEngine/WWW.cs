@@ -44,6 +44,8 @@ namespace UnityEngine
 			}
 		}
 		public byte[] bytes { get { return isDone && error == null ? task.Result : null; } }
+		/// <summary>The engine's WWW frees its native buffers here; this one keeps its data in managed memory, so there is nothing to free.</summary>
+		public void Dispose() { }
 
 		/// <summary>
 		/// On its own thread, as a device's download runs: reads the response as a stream, counting what has
