@@ -46,11 +46,11 @@ public class GameUiRadar : MonoBehaviour
         X = LeftRightaxis.GetValue;
 
         futurePos = new Vector2(centerPos.x + X * RadarRadiius, centerPos.y + Y * RadarRadiius);
-        Hypot = Mathf.Sqrt(futurePos.x * futurePos.x + futurePos.y * futurePos.y);
+        Hypot = (futurePos - centerPos).magnitude;
 
 
-        AngleX = Mathf.Sin(futurePos.x / Hypot);
-        AngleY = Mathf.Sin(futurePos.y / Hypot);
+        AngleX = Mathf.Sin((futurePos.x - centerPos.x) / Hypot);
+        AngleY = Mathf.Sin((futurePos.y - centerPos.y) / Hypot);
         tempX = AngleX * RadarRadiius;
         tempY = AngleY * RadarRadiius;
 
@@ -60,11 +60,11 @@ public class GameUiRadar : MonoBehaviour
         tempXX = Mathf.Sqrt(RadarRadiius * RadarRadiius - tempY * tempY)*X;
 
         // Guards the zero-length case, where the divisions above give NaN, by putting the dot at
-        // the origin.
+        // its centre.
         if (Hypot == 0)
             tempXX = tempYY = Hypot;
 
-        PivotTransform.anchoredPosition = new Vector2(tempXX, tempYY);
+        PivotTransform.anchoredPosition = centerPos + new Vector2(tempXX, tempYY);
 
     }
 

@@ -15,7 +15,7 @@ public class Soundtrackcontroller : MonoBehaviour
 
     private void Init()
     {
-        sourceVolume = UserData.Volume();
+        sourceVolume = Mathf.Clamp01(UserData.Volume());
         // With a saved volume of zero no fade runs, and the source keeps its Inspector volume.
         if (sourceVolume <= 0)
         {
@@ -32,14 +32,15 @@ public class Soundtrackcontroller : MonoBehaviour
 
     /// <summary>
     /// Fades volume up toward the saved level. Lerp only approaches the target, so the loop ends
-    /// only once float rounding reaches it exactly.
+    /// once the volume is within 0.001 of it, and then sets it exactly.
     /// </summary>
     IEnumerator Randomizer()
     {
-        while (thisSource.volume != sourceVolume)
+        while (Mathf.Abs(thisSource.volume - sourceVolume) > 0.001f)
         {
            yield return null;
            thisSource.volume = Mathf.Lerp(thisSource.volume, sourceVolume, Time.deltaTime);
         }
+        thisSource.volume = sourceVolume;
     }
 }

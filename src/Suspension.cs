@@ -12,6 +12,6 @@ public class Suspension : MonoBehaviour {
 	void Update () {
 		// The offset is always measured from the Start position along the current up axis, so it
 		// never accumulates.
-		transform.localPosition = originalPosition + wheel.suspensionSpringPos * transform.up;
+		transform.localPosition = originalPosition + wheel.suspensionSpringPos * (transform.localRotation * Vector3.up);
 	}
 }
