@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class AxisUpdateButtonType : MonoBehaviour
 {
-    private CrossPlatformInput.VirtualAxis DowUpnaxis;
+    private CrossPlatformInput.VirtualAxis DownUpaxis;
     private CrossPlatformInput.VirtualAxis LeftRightaxis;
 
     public bool m_LeftButton;
@@ -63,9 +63,9 @@ public class AxisUpdateButtonType : MonoBehaviour
     private void OnEnable()
     {
         LeftRightaxis = CrossPlatformInput.VirtualAxisReference("Horizontal") ?? new CrossPlatformInput.VirtualAxis("Horizontal");
-        DowUpnaxis = CrossPlatformInput.VirtualAxisReference("Vertical") ?? new CrossPlatformInput.VirtualAxis("Vertical");
+        DownUpaxis = CrossPlatformInput.VirtualAxisReference("Vertical") ?? new CrossPlatformInput.VirtualAxis("Vertical");
         LeftRightaxis.Update(0f);
-        DowUpnaxis.Update(0f);
+        DownUpaxis.Update(0f);
     }
 
     public void LeftTurn(bool value)
@@ -115,19 +115,19 @@ public class AxisUpdateButtonType : MonoBehaviour
 
         if (DownButton)
         {
-            DowUpnaxis.Update(Mathf.MoveTowards(DowUpnaxis.GetValue, -1, returnToCentreSpeed * Time.deltaTime));
+            DownUpaxis.Update(Mathf.MoveTowards(DownUpaxis.GetValue, -1, returnToCentreSpeed * Time.deltaTime));
             AccelButtonRaw.color = Color.Lerp(AccelButtonRaw.color, pasiveColor, lerp);
             BrakeButtonRaw.color = Color.Lerp(BrakeButtonRaw.color, activeColor, lerp);
         }
         else if (UpButton)
         {
-            DowUpnaxis.Update(Mathf.MoveTowards(DowUpnaxis.GetValue, 1, returnToCentreSpeed * Time.deltaTime));
+            DownUpaxis.Update(Mathf.MoveTowards(DownUpaxis.GetValue, 1, returnToCentreSpeed * Time.deltaTime));
             AccelButtonRaw.color = Color.Lerp(AccelButtonRaw.color, activeColor, lerp);
             BrakeButtonRaw.color = Color.Lerp(BrakeButtonRaw.color, pasiveColor, lerp);
         }
         else
         {
-            DowUpnaxis.Update(Mathf.MoveTowards(DowUpnaxis.GetValue, 0, returnToCentreSpeed * Time.deltaTime));
+            DownUpaxis.Update(Mathf.MoveTowards(DownUpaxis.GetValue, 0, returnToCentreSpeed * Time.deltaTime));
             AccelButtonRaw.color = Color.Lerp(AccelButtonRaw.color, pasiveColor, lerp);
             BrakeButtonRaw.color = Color.Lerp(BrakeButtonRaw.color, pasiveColor, lerp);
         }
@@ -141,8 +141,8 @@ public class AxisUpdateButtonType : MonoBehaviour
     {
         if (LeftRightaxis != null)
             LeftRightaxis.Update(0);
-        if (DowUpnaxis != null)
-            DowUpnaxis.Update(0);
+        if (DownUpaxis != null)
+            DownUpaxis.Update(0);
     }
 
     public void DownAxis(bool value)

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public class AxisUpdateSwipe : MonoBehaviour
 {
-    private CrossPlatformInput.VirtualAxis DowUpnaxis;
+    private CrossPlatformInput.VirtualAxis DownUpaxis;
     private CrossPlatformInput.VirtualAxis LeftRightaxis;
     private float deltaSwipe;
     public float returnToCentreSpeed = 6f;
@@ -52,11 +52,11 @@ public class AxisUpdateSwipe : MonoBehaviour
     {
         // Reuses an axis already registered under this name and creates one only when none exists.
         LeftRightaxis = CrossPlatformInput.VirtualAxisReference("Horizontal") ?? new CrossPlatformInput.VirtualAxis("Horizontal");
-        DowUpnaxis = CrossPlatformInput.VirtualAxisReference("Vertical") ?? new CrossPlatformInput.VirtualAxis("Vertical");
+        DownUpaxis = CrossPlatformInput.VirtualAxisReference("Vertical") ?? new CrossPlatformInput.VirtualAxis("Vertical");
         // Integer division, so on a 1081 px wide screen the centre is 540.
         screenCenter = Screen.width / 2;
         LeftRightaxis.Update(0);
-        DowUpnaxis.Update(0);
+        DownUpaxis.Update(0);
 
         TouchPositionL.enabled = true;
         TouchPositionR.enabled = true;
@@ -91,8 +91,8 @@ public class AxisUpdateSwipe : MonoBehaviour
     {
         if (LeftRightaxis != null)
             LeftRightaxis.Update(0);
-        if (DowUpnaxis != null)
-            DowUpnaxis.Update(0);
+        if (DownUpaxis != null)
+            DownUpaxis.Update(0);
 
         TouchPositionL.rectTransform.position = StartPosL;
         TouchPositionL.color = new Color(1f, 1f, 1f, 0);
@@ -237,12 +237,12 @@ public class AxisUpdateSwipe : MonoBehaviour
                 }
             }
             deltaSwipe = Mathf.Clamp(deltaSwipe, -1, 1);
-            DowUpnaxis.Update(deltaSwipe);
+            DownUpaxis.Update(deltaSwipe);
             LeftRightaxis.Update(Mathf.MoveTowards(LeftRightaxis.GetValue, 0, returnToCentreSpeed * Time.deltaTime));
 
             // Markers point up while driving forward or standing still, and flip to 180 when
             // driving back.
-            RotationR = RotationL = DowUpnaxis.GetValue >= 0 ? 0 : 180;
+            RotationR = RotationL = DownUpaxis.GetValue >= 0 ? 0 : 180;
 
             // Outside SwipeMax the marker stays at the last y that was in range.
             if (Math.Abs(LTouch.position.y - StartTouchPosL.y) < SwipeMax)

@@ -6,7 +6,7 @@ public class CarParamsTest : MonoBehaviour
     /// <summary>
     /// Test panel that steps the player car's tuning values by 5 and pushes all four back at once.
     /// </summary>
-    private CarController carConterller;
+    private CarController carController;
 	private float start_MaxSpeed;
 	private float start_MaxTorque;
 	private float start_SteeringResponse;
@@ -21,11 +21,11 @@ public class CarParamsTest : MonoBehaviour
     void Start()
     {
         // Requires an object tagged Player with a CarController when the panel starts.
-        carConterller = GameObject.FindGameObjectWithTag("Player").GetComponent<CarController>();
-		start_MaxSpeed = carConterller.MaxSpeed;
-		start_MaxTorque = carConterller.MaxTorque;
-		start_SteeringResponse = carConterller.SteeringResponseSpeed;
-		start_BrakePower = carConterller.BrakePower;
+        carController = GameObject.FindGameObjectWithTag("Player").GetComponent<CarController>();
+		start_MaxSpeed = carController.MaxSpeed;
+		start_MaxTorque = carController.MaxTorque;
+		start_SteeringResponse = carController.SteeringResponseSpeed;
+		start_BrakePower = carController.BrakePower;
     }
 	
 	void Update(){
@@ -85,7 +85,7 @@ public class CarParamsTest : MonoBehaviour
 	/// Sends all four values together, so one change also resends the other three.
 	/// </summary>
 	void SetUpPowerOfCar(){
-		carConterller.assignSpeedTorqueHandlingBrake(start_MaxSpeed, start_MaxTorque, start_SteeringResponse, start_BrakePower);
+		carController.assignSpeedTorqueHandlingBrake(start_MaxSpeed, start_MaxTorque, start_SteeringResponse, start_BrakePower);
 	}
 
 }

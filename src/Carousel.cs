@@ -97,7 +97,7 @@ public class Carousel: MonoBehaviour {
 		}
 		if (isTouching) 
 		{
-			Corousel ();
+			DragCarousel ();
 		}
 		if (GetRelativeAngle) 
 		{
@@ -161,7 +161,7 @@ public class Carousel: MonoBehaviour {
 
 
 
-	Vector2 oldMouePosition = Vector2.zero;
+	Vector2 oldMousePosition = Vector2.zero;
 	float yMovement=0;
 	float xMovement=0;
 
@@ -202,7 +202,7 @@ public class Carousel: MonoBehaviour {
 			}
 		}
 	}
-	void Corousel()
+	void DragCarousel()
 	{
 
 		// The helper object's x rotation acts as the pointer angle; difference keeps the wheel
@@ -221,9 +221,9 @@ public class Carousel: MonoBehaviour {
 		Vector2 temp = Input.mousePosition;
 
 		// Movement values are read by the snap logic in Update once the button is released.
-		yMovement = oldMouePosition.y -temp.y;
-		xMovement = oldMouePosition.x - temp.x;
-		oldMouePosition = temp;
+		yMovement = oldMousePosition.y -temp.y;
+		xMovement = oldMousePosition.x - temp.x;
+		oldMousePosition = temp;
 
 		if (yMovement + xMovement != 0) 
 		{

@@ -13,7 +13,7 @@ public class Checkpoint : MonoBehaviour
         if (!isReached && other.tag == "Player")
         {
             isReached = true;
-            Poitns.Instace.ReachedCheckpoints++;
+            Poitns.Instance.ReachedCheckpoints++;
         }
     }
 }

@@ -399,13 +399,13 @@ public class ChooseCarPanel : MonoBehaviour {
         {
             IsRimMode = false;
             RatingPriceRefresh();
-            EmableChoosedRim();
+            EnableChoosedRim();
         }
         else if (IsDecalMode)
         {
             IsDecalMode = false;
             RatingPriceRefresh();
-            EmableChoosedDecal();
+            EnableChoosedDecal();
         }
 
     }
@@ -440,7 +440,7 @@ public class ChooseCarPanel : MonoBehaviour {
 
         if (!chooseMode)
         {
-            EmableChoosedCar();
+            EnableChoosedCar();
 
 
         }
@@ -943,7 +943,7 @@ public class ChooseCarPanel : MonoBehaviour {
     /// Returns to the last owned car when choose mode ends, so an unbought car that was only being
     /// browsed is never left selected.
     /// </summary>
-    void EmableChoosedCar()
+    void EnableChoosedCar()
     {
         if (lastAvialableCarID != currentcarID)
         {
@@ -952,13 +952,13 @@ public class ChooseCarPanel : MonoBehaviour {
         }
     }
 
-    #region Deacals/Rims Choosing.Emabling,Buying
+    #region Decals/Rims Choosing.Enabling,Buying
     void IsRimForSale()
     {
         bool isRimBuyed = UserData.RimOrDecalIsBuyed(M_Cars[currentcarID].GO.name + "R" + currentRimID);
 
         // Only rim 0 or a bought rim is stored as the current rim and becomes the fallback for
-        // EmableChoosedRim. An unbought rim is shown but never saved.
+        // EnableChoosedRim. An unbought rim is shown but never saved.
         if (currentRimID == 0 || isRimBuyed)
         {
             lastAvialableRimID = currentRimID;
@@ -980,7 +980,7 @@ public class ChooseCarPanel : MonoBehaviour {
         }
     }
 
-    void EmableChoosedRim()
+    void EnableChoosedRim()
     {
         if (lastAvialableRimID != currentRimID)
         {
@@ -994,7 +994,7 @@ public class ChooseCarPanel : MonoBehaviour {
     {
         bool isDecalBuyed = UserData.RimOrDecalIsBuyed(M_Cars[currentcarID].GO.name + "D" + currentDecalID);
         // Only decal 0 or a bought decal is stored as current and becomes the fallback for
-        // EmableChoosedDecal.
+        // EnableChoosedDecal.
         if (currentDecalID == 0 || isDecalBuyed)
         {
             lastAvialableDecalID = currentDecalID;
@@ -1015,7 +1015,7 @@ public class ChooseCarPanel : MonoBehaviour {
         }
     }
 
-    void EmableChoosedDecal()
+    void EnableChoosedDecal()
     {
         if (lastAvialableDecalID != currentDecalID)
         {

@@ -22,7 +22,7 @@ public class GameUiRadar : MonoBehaviour
     private float  tempY,tempYY;
 
     private CarAudio CarUiUpDown;
-    private CrossPlatformInput.VirtualAxis DowUpnaxis;
+    private CrossPlatformInput.VirtualAxis DownUpaxis;
     private CrossPlatformInput.VirtualAxis LeftRightaxis;
     // Use this for initialization
     void Start()
@@ -33,7 +33,7 @@ public class GameUiRadar : MonoBehaviour
         CarUiUpDown = Level.Instance.Player.GetComponent<CarAudio>();
         LeftRightaxis = CrossPlatformInput.VirtualAxisReference("Horizontal")
                     ?? new CrossPlatformInput.VirtualAxis("Horizontal");
-        DowUpnaxis = CrossPlatformInput.VirtualAxisReference("Vertical")
+        DownUpaxis = CrossPlatformInput.VirtualAxisReference("Vertical")
                     ?? new CrossPlatformInput.VirtualAxis("Vertical");
     }
 
@@ -42,7 +42,7 @@ public class GameUiRadar : MonoBehaviour
     {
         // Throttle is scaled by the car's rev factor and boosted 1.15, then clamped so the dot
         // stays in range.
-        Y = Mathf.Clamp( CarUiUpDown.UIRevFact*1.15f * DowUpnaxis.GetValue, -1f, 1f);
+        Y = Mathf.Clamp( CarUiUpDown.UIRevFact*1.15f * DownUpaxis.GetValue, -1f, 1f);
         X = LeftRightaxis.GetValue;
 
         futurePos = new Vector2(centerPos.x + X * RadarRadiius, centerPos.y + Y * RadarRadiius);

@@ -109,7 +109,7 @@ public class Level : MonoBehaviour
         }
         int points = playerPoints.collectedpoints;
         UserData.AllTimeEventsPlayed++;
-        if (Ranking.FirststPlaceName == playerPoints.name) UserData.AllTimeEventsWinned++;
+        if (Ranking.FirstPlaceName == playerPoints.name) UserData.AllTimeEventsWinned++;
         if (finishedFirst) UserData.AllTimeCrossedFinishFirst++;
         if (playerPoints.isPerfectRace) UserData.AllTimePerfectRaces++;
         UserData.AllTimeReachedCP += playerPoints.CheckpointsReached;

@@ -89,7 +89,7 @@ public class Poitns : MonoBehaviour
         set { _isDirectedToForward = value; }
     }
 	private static Poitns instance;
-	public static Poitns Instace
+	public static Poitns Instance
 	{
 		get{ return instance; }
 	}
@@ -233,7 +233,7 @@ public class Poitns : MonoBehaviour
         }
     }
     private Vector3 tempPositionOnMultiply;
-    private bool canGetMyltiply = true;
+    private bool canGetMultiply = true;
     private void OnTriggerEnter(Collider other)
     {
         if (isdrifting && other.tag == "Conus")
@@ -244,12 +244,12 @@ public class Poitns : MonoBehaviour
             if (tempPositionOnMultiply != Vector3.zero)
             {
                 if (Vector3.Distance(transform.position, tempPositionOnMultiply) < 15)
-                    canGetMyltiply = false;
+                    canGetMultiply = false;
                 else
-                    canGetMyltiply = true;
+                    canGetMultiply = true;
             }
             tempPositionOnMultiply = transform.position;
-            if (canGetMyltiply)
+            if (canGetMultiply)
             {
                 if (bonusMultyply < 6)
                 {
@@ -267,12 +267,12 @@ public class Poitns : MonoBehaviour
             if (tempPositionOnMultiply != Vector3.zero)
             {
                 if (Vector3.Distance(transform.position, tempPositionOnMultiply) < 15)
-                    canGetMyltiply = false;
+                    canGetMultiply = false;
                 else
-                    canGetMyltiply = true;
+                    canGetMultiply = true;
             }
             tempPositionOnMultiply = transform.position;
-            if (canGetMyltiply)
+            if (canGetMultiply)
             {
                 if (bonusMultyply < 6)
                 {
@@ -289,13 +289,13 @@ public class Poitns : MonoBehaviour
 /// </summary>
 public class SortInt
 {
-    private int m_FirststPlace,m_SecondPlace,m_ThirdPlace;
-	public string FirststPlaceName,SecondPlaceName,ThirdPlaceName;
-    public int FirststPlace
+    private int m_FirstPlace,m_SecondPlace,m_ThirdPlace;
+	public string FirstPlaceName,SecondPlaceName,ThirdPlaceName;
+    public int FirstPlace
     {
         get
         {
-			int m_FirstToReturn = m_FirststPlace>30?m_FirststPlace:0;
+			int m_FirstToReturn = m_FirstPlace>30?m_FirstPlace:0;
             return m_FirstToReturn;
         }
     }
@@ -321,22 +321,22 @@ public class SortInt
     }
     public void SortPoints(Poitns playerpoints)
     {
-		this.m_FirststPlace = playerpoints.collectedpoints;
-		FirststPlaceName = playerpoints.name;
+		this.m_FirstPlace = playerpoints.collectedpoints;
+		FirstPlaceName = playerpoints.name;
     }
     public void SortPoints(Poitns playerpoints, AIpoints Ai01points)
     {
         if (playerpoints.collectedpoints > Ai01points.collectedpoints)
         {
-			m_FirststPlace =  playerpoints.collectedpoints;
-			FirststPlaceName = playerpoints.name;
+			m_FirstPlace =  playerpoints.collectedpoints;
+			FirstPlaceName = playerpoints.name;
             m_SecondPlace = Ai01points.collectedpoints;
 			SecondPlaceName = Ai01points.name;
         }
         else
         {
-			m_FirststPlace =  Ai01points.collectedpoints;
-			FirststPlaceName = Ai01points.name;
+			m_FirstPlace =  Ai01points.collectedpoints;
+			FirstPlaceName = Ai01points.name;
             m_SecondPlace = playerpoints.collectedpoints;
 			SecondPlaceName = playerpoints.name;
         }
@@ -351,14 +351,14 @@ public class SortInt
         for (int i = 0; i < SortThese.Length; i++)
         {
             //If Current is higher, replace the old High score
-			if (SortThese [i] > m_FirststPlace) {
-				m_FirststPlace = SortThese [i];
+			if (SortThese [i] > m_FirstPlace) {
+				m_FirstPlace = SortThese [i];
 			}
         }
         for (int i = 0; i < SortThese.Length; i++)
         {
             //If Current is bigger, but not bigger then the HighestScore, replace the secondScore that you've founded
-            if (SortThese[i] > m_SecondPlace && SortThese[i] != m_FirststPlace)
+            if (SortThese[i] > m_SecondPlace && SortThese[i] != m_FirstPlace)
             {
                 m_SecondPlace = SortThese[i];
             }
@@ -367,14 +367,14 @@ public class SortInt
         for (int i = 0; i < SortThese.Length; i++)
         {
             //Check if this is the bigger but not biget then highest and Secondhighest
-            if (SortThese[i] > m_ThirdPlace && SortThese[i] != m_FirststPlace && SortThese[i] != m_SecondPlace)
+            if (SortThese[i] > m_ThirdPlace && SortThese[i] != m_FirstPlace && SortThese[i] != m_SecondPlace)
             {
                 m_ThirdPlace = SortThese[i];
             }
         }
-        if (playerpoints.collectedpoints == m_FirststPlace)
+        if (playerpoints.collectedpoints == m_FirstPlace)
         {
-            FirststPlaceName = playerpoints.name;
+            FirstPlaceName = playerpoints.name;
         }
         else if(playerpoints.collectedpoints == m_SecondPlace)
         {
@@ -385,9 +385,9 @@ public class SortInt
             ThirdPlaceName = playerpoints.name;
         }
 
-        if (Ai01points.collectedpoints == m_FirststPlace)
+        if (Ai01points.collectedpoints == m_FirstPlace)
         {
-            FirststPlaceName = Ai01points.name;
+            FirstPlaceName = Ai01points.name;
         }
         else if (Ai01points.collectedpoints == m_SecondPlace)
         {
@@ -398,9 +398,9 @@ public class SortInt
             ThirdPlaceName = Ai01points.name;
         }
 
-        if (Ai02points.collectedpoints == m_FirststPlace)
+        if (Ai02points.collectedpoints == m_FirstPlace)
         {
-            FirststPlaceName = Ai02points.name;
+            FirstPlaceName = Ai02points.name;
         }
         else if (Ai02points.collectedpoints == m_SecondPlace)
         {

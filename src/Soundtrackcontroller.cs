@@ -22,7 +22,7 @@ public class Soundtrackcontroller : MonoBehaviour
             return;
         }
 
-        StartCoroutine(Randomizer());
+        StartCoroutine(FadeInVolume());
     }
 
     void Start()
@@ -34,7 +34,7 @@ public class Soundtrackcontroller : MonoBehaviour
     /// Fades volume up toward the saved level. Lerp only approaches the target, so the loop ends
     /// once the volume is within 0.001 of it, and then sets it exactly.
     /// </summary>
-    IEnumerator Randomizer()
+    IEnumerator FadeInVolume()
     {
         while (Mathf.Abs(thisSource.volume - sourceVolume) > 0.001f)
         {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class TiltAxisUpdate : MonoBehaviour {
 	
-	CrossPlatformInput.VirtualAxis DowUpnaxis;
+	CrossPlatformInput.VirtualAxis DownUpaxis;
 	CrossPlatformInput.VirtualAxis LeftRightaxis;
 	[SerializeField] private float MaxTiltRange = 5;
 	[SerializeField] private int TiltSens = 6;
@@ -17,7 +17,7 @@ public class TiltAxisUpdate : MonoBehaviour {
 		LeftRightaxis = CrossPlatformInput.VirtualAxisReference("Horizontal") ?? new CrossPlatformInput.VirtualAxis("Horizontal");
 		// Existing axes are reused so other scripts reading "Horizontal" and "Vertical" see these
 		// values.
-		DowUpnaxis = CrossPlatformInput.VirtualAxisReference("Vertical") ?? new CrossPlatformInput.VirtualAxis("Vertical");
+		DownUpaxis = CrossPlatformInput.VirtualAxisReference("Vertical") ?? new CrossPlatformInput.VirtualAxis("Vertical");
 
 		screenCenter = Screen.width / 2;
 		// Touches above 65% of the screen height are ignored; on a 1920 px tall screen that is
@@ -36,7 +36,7 @@ public class TiltAxisUpdate : MonoBehaviour {
 
 		// Set both axises to the center
 		LeftRightaxis.Update(0);
-		DowUpnaxis.Update(0);
+		DownUpaxis.Update(0);
 	}
 
 	void OnDisable() {
@@ -45,7 +45,7 @@ public class TiltAxisUpdate : MonoBehaviour {
 		InnerL.enabled = false;
 		InnerR.enabled = false;
 		if(LeftRightaxis != null)LeftRightaxis.Update (0);
-		if(DowUpnaxis != null)DowUpnaxis.Update (0);
+		if(DownUpaxis != null)DownUpaxis.Update (0);
 	}
 
 	void Update () {
@@ -71,7 +71,7 @@ public class TiltAxisUpdate : MonoBehaviour {
 					TouchPositionR.color = new Color(1,1,1,0.2F);
 					InnerR.color = new Color(1,1,1,0.2F);
 					
-					DowUpnaxis.Update(Mathf.MoveTowards(DowUpnaxis.GetValue,-1,Time.deltaTime * TiltSens));
+					DownUpaxis.Update(Mathf.MoveTowards(DownUpaxis.GetValue,-1,Time.deltaTime * TiltSens));
 				}
 				//Right Down
 				else if(Input.GetTouch(0).position.x > screenCenter) {
@@ -85,14 +85,14 @@ public class TiltAxisUpdate : MonoBehaviour {
 					TouchPositionR.color = Color.Lerp(TouchPositionR.color,Color.white,Time.deltaTime * 5);
 					InnerR.color = Color.Lerp(InnerR.color,Color.white,Time.deltaTime * 5);
 
-					DowUpnaxis.Update(Mathf.MoveTowards(DowUpnaxis.GetValue,1,Time.deltaTime * TiltSens));
+					DownUpaxis.Update(Mathf.MoveTowards(DownUpaxis.GetValue,1,Time.deltaTime * TiltSens));
 				}
 			}
 		}
 		//Idle
 		else {
 			// The vertical axis only returns to 0 when no finger is down at all.
-			DowUpnaxis.Update(Mathf.MoveTowards(DowUpnaxis.GetValue,0,Time.deltaTime * TiltSens));
+			DownUpaxis.Update(Mathf.MoveTowards(DownUpaxis.GetValue,0,Time.deltaTime * TiltSens));
 
 			TouchPositionL.rectTransform.position = StartPosL;
 			InnerL.rectTransform.position = StartPosL;

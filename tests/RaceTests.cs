@@ -48,7 +48,7 @@ public class RaceTests : GameTest
 		Run("frames 100");
 		int points = P.collectedpoints;
 		Assert.True(points > 0);
-		Assert.Equal("Player", Level.Instance.Ranking.FirststPlaceName);
+		Assert.Equal("Player", Level.Instance.Ranking.FirstPlaceName);
 		// Around the barrier (x -4..4 at z = 40), then through the first gate at z = 50.
 		Run("set Player Rigidbody.velocity 10,0,10", "frames 36", "set Player Rigidbody.velocity 0,0,10", "frames 80");
 		Assert.Equal(1, P.CheckpointsReached);
@@ -111,7 +111,7 @@ public class RaceTests : GameTest
 		Assert.Equal(2 * pending / 10 * 10, UserData.HighestPointsInOneDrift);
 		// The longest drift is the one just banked.
 		Assert.Equal(meters, UserData.AllTimeLongestDrift);
-		Assert.Equal("Player", Level.Instance.Ranking.FirststPlaceName);
+		Assert.Equal("Player", Level.Instance.Ranking.FirstPlaceName);
 	}
 
 	[Fact]
@@ -169,13 +169,13 @@ public class RaceTests : GameTest
 		P.m_collectedpoints = 25;
 		Level.Instance.AiCountSort();
 		var one = Level.Instance.Ranking;
-		Assert.Equal(("Player", 0), (one.FirststPlaceName, one.FirststPlace));
+		Assert.Equal(("Player", 0), (one.FirstPlaceName, one.FirstPlace));
 		Race(4);
 		P.m_collectedpoints = 200;
 		Get<AIpoints>("AI1").m_collectedpoints = 700;
 		Level.Instance.AiCountSort();
 		var two = Level.Instance.Ranking;
-		Assert.Equal(("AI1", 700, "Player", 200), (two.FirststPlaceName, two.FirststPlace, two.SecondPlaceName, two.SecondPlace));
+		Assert.Equal(("AI1", 700, "Player", 200), (two.FirstPlaceName, two.FirstPlace, two.SecondPlaceName, two.SecondPlace));
 		Race(2);
 		P.m_collectedpoints = 400;
 		Get<AIpoints>("AI1").m_collectedpoints = 905;
@@ -183,7 +183,7 @@ public class RaceTests : GameTest
 		Level.Instance.AiCountSort();
 		var three = Level.Instance.Ranking;
 		Assert.Equal(("AI1", 900, "Player", 400, "AI2", 100),
-			(three.FirststPlaceName, three.FirststPlace, three.SecondPlaceName, three.SecondPlace, three.ThirdPlaceName, three.ThirdPlace));
+			(three.FirstPlaceName, three.FirstPlace, three.SecondPlaceName, three.SecondPlace, three.ThirdPlaceName, three.ThirdPlace));
 	}
 
 	// Job 22
@@ -200,7 +200,7 @@ public class RaceTests : GameTest
 		Assert.Equal(0, ai.m_collectedpoints);
 		Run("frames 10");
 		Assert.Equal((int)(pending * 1.25f), ai.m_collectedpoints);
-		Assert.Equal("AI1", Level.Instance.Ranking.FirststPlaceName);
+		Assert.Equal("AI1", Level.Instance.Ranking.FirstPlaceName);
 
 		Run("set AI1 CarController.AvgSkid 0.9", "frames 5", "set AI1 Transform.position 0,0,38.5", "set AI1 CarController.AvgSkid 0", "frames 1");
 		Assert.Equal(0, (int)F(ai, "m_points"));
