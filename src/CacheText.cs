@@ -39,9 +39,7 @@ public class CacheText : MonoBehaviour
 
     public void StartDownload()
     {
-        DownloadObbExample __d = FindObjectOfType<DownloadObbExample>();
-
-        __d.StartDownloading();
+        FindObjectOfType<DownloadObbExample>().StartDownloading();
     }
 
     void OnLevelWasLoaded(int lvl)

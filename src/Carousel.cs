@@ -51,9 +51,9 @@ public class Carousel: MonoBehaviour {
 		thisRect.localScale = new Vector3 (hght / 300, hght / 300, 1);
 	}
 
-	int temp = 0;
+	int lastStateId = 0;
 
-	int tempplusplus = 0;
+	int stateChangeCount = 0;
 
 	void Update()
 	{	
@@ -64,10 +64,10 @@ public class Carousel: MonoBehaviour {
 
 
 
-		if(temp!=CurrentStateId)
+		if(lastStateId!=CurrentStateId)
 		{
-			tempplusplus++;
-			temp = CurrentStateId;
+			stateChangeCount++;
+			lastStateId = CurrentStateId;
 		}
 
 		for(int i=0;i<States.Length;i++)
@@ -122,14 +122,14 @@ public class Carousel: MonoBehaviour {
 				}
 			}
 
-			// Wraps the id into 0..4; this assumes exactly five states, matching torotationangle.
+			// Wraps the id into the range of torotationangle, which holds one angle per state.
 			if (tempid < 0) 
 			{
-				tempid=5 + tempid;
+				tempid=torotationangle.Length + tempid;
 			}
-			else if(tempid>4) 
+			else if(tempid>torotationangle.Length - 1) 
 			{
-				tempid=-5 + tempid;
+				tempid=-torotationangle.Length + tempid;
 			}
 
 			anglediff = torotationangle [tempid];
@@ -218,12 +218,12 @@ public class Carousel: MonoBehaviour {
 		}
 
 
-		Vector2 temp = Input.mousePosition;
+		Vector2 mousePosition = Input.mousePosition;
 
 		// Movement values are read by the snap logic in Update once the button is released.
-		yMovement = oldMousePosition.y -temp.y;
-		xMovement = oldMousePosition.x - temp.x;
-		oldMousePosition = temp;
+		yMovement = oldMousePosition.y -mousePosition.y;
+		xMovement = oldMousePosition.x - mousePosition.x;
+		oldMousePosition = mousePosition;
 
 		if (yMovement + xMovement != 0) 
 		{
@@ -277,9 +277,9 @@ public class Carousel: MonoBehaviour {
 
 			// A press counts as a click only when the wheel turned less than 5 degrees while held;
 			// values above 355 cover the 0/360 wrap.
-			float tt = Mathf.Abs ( deltaRotationCarousel - Mathf.Abs ( thisRect.rotation.eulerAngles.z ) );
+			float turnedAngle = Mathf.Abs ( deltaRotationCarousel - Mathf.Abs ( thisRect.rotation.eulerAngles.z ) );
 
-			if (tt < 5 || tt > 355) 
+			if (turnedAngle < 5 || turnedAngle > 355) 
 			{
 				if (PressedId == 0) 
 				{

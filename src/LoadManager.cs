@@ -66,11 +66,11 @@ public class LoadManager : MonoBehaviour
 	}
 
 	void InitResolution()
-	{int currResult = Screen.width * Screen.height;
+	{int pixelCount = Screen.width * Screen.height;
 
 		// Above one million pixels the width becomes 1280 and the height keeps the aspect ratio,
 		// e.g. 2560x1440 gives a ratio of 1.777… and 1280x720.
-		if (currResult >1000000) 
+		if (pixelCount >1000000) 
 		{float W = Screen.width;
 		 float H = Screen.height;
 

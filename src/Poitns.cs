@@ -58,7 +58,7 @@ public class Poitns : MonoBehaviour
     [SerializeField] AudioSource sourcebonus;
     [SerializeField] AudioSource reachCheckpoint;
     [SerializeField] Transform Points_trigger;
-    private int tempreachedCheckpoints;
+    private int lastReachedCheckpoints;
     Rigidbody ThisRigidBody;
     private Transform ThisTransform;
 
@@ -145,22 +145,22 @@ public class Poitns : MonoBehaviour
 			sourcebonus.volume = reachCheckpoint.volume = Level.SoundValue;
         // The checkpoint sound and counter fire once per change of ReachedCheckpoints, and only up
         // to CheckpointsToFinish.
-        if (tempreachedCheckpoints != ReachedCheckpoints)
+        if (lastReachedCheckpoints != ReachedCheckpoints)
         {
             if (Level.Instance.CheckpointsToFinish >= ReachedCheckpoints)
             {
                 reachCheckpoint.Play();
                 CheckpointsReached++;
             }
-            tempreachedCheckpoints = ReachedCheckpoints;
+            lastReachedCheckpoints = ReachedCheckpoints;
         }
-        float tempAngle = Vector3.Angle(Level.Instance.PlayerProgress.target.position - transform.position, Points_trigger.position - transform.position);
+        float angleToTarget = Vector3.Angle(Level.Instance.PlayerProgress.target.position - transform.position, Points_trigger.position - transform.position);
         // Heading more than 120° away from the progress target counts as facing backward.
-        if (tempAngle > 120)
+        if (angleToTarget > 120)
             isDirectedToForward = false;
         else
             isDirectedToForward = true;
-        if ((Level.Instance.PlayerProgress.progressPoint.position - transform.position).magnitude < 20 && tempAngle < 90)
+        if ((Level.Instance.PlayerProgress.progressPoint.position - transform.position).magnitude < 20 && angleToTarget < 90)
             IsDirectionTrue = true;
         else
             IsDirectionTrue = false;
@@ -232,7 +232,7 @@ public class Poitns : MonoBehaviour
             bonusMultyply = 1;
         }
     }
-    private Vector3 tempPositionOnMultiply;
+    private Vector3 lastMultiplyPosition;
     private bool canGetMultiply = true;
     private void OnTriggerEnter(Collider other)
     {
@@ -241,14 +241,14 @@ public class Poitns : MonoBehaviour
             // Any cone bonus within 15 units of the previous one is refused. This also stops
             // OnTriggerStay from adding one every step while inside a cone. The multiplier caps at
             // 6.
-            if (tempPositionOnMultiply != Vector3.zero)
+            if (lastMultiplyPosition != Vector3.zero)
             {
-                if (Vector3.Distance(transform.position, tempPositionOnMultiply) < 15)
+                if (Vector3.Distance(transform.position, lastMultiplyPosition) < 15)
                     canGetMultiply = false;
                 else
                     canGetMultiply = true;
             }
-            tempPositionOnMultiply = transform.position;
+            lastMultiplyPosition = transform.position;
             if (canGetMultiply)
             {
                 if (bonusMultyply < 6)
@@ -264,14 +264,14 @@ public class Poitns : MonoBehaviour
     {
         if (isdrifting && other.tag == "Conus")
         {
-            if (tempPositionOnMultiply != Vector3.zero)
+            if (lastMultiplyPosition != Vector3.zero)
             {
-                if (Vector3.Distance(transform.position, tempPositionOnMultiply) < 15)
+                if (Vector3.Distance(transform.position, lastMultiplyPosition) < 15)
                     canGetMultiply = false;
                 else
                     canGetMultiply = true;
             }
-            tempPositionOnMultiply = transform.position;
+            lastMultiplyPosition = transform.position;
             if (canGetMultiply)
             {
                 if (bonusMultyply < 6)
@@ -295,24 +295,21 @@ public class SortInt
     {
         get
         {
-			int m_FirstToReturn = m_FirstPlace>30?m_FirstPlace:0;
-            return m_FirstToReturn;
+			return m_FirstPlace>30?m_FirstPlace:0;
         }
     }
     public int SecondPlace
     {
         get
         {
-			int m_SecondToReturn = m_SecondPlace>30?m_SecondPlace:0;
-			return m_SecondToReturn;
+			return m_SecondPlace>30?m_SecondPlace:0;
         }
     }
     public int ThirdPlace
     {
         get
         {
-            int m_ThirdToReturn = m_ThirdPlace>30?m_ThirdPlace:0;
-			return m_ThirdToReturn;
+            return m_ThirdPlace>30?m_ThirdPlace:0;
         }
         set
         {

@@ -15,7 +15,7 @@ public class RayAi : MonoBehaviour
 	float lefthit, righthit;
     
     public Transform WaypointTargetObject;
-	private float tempTime;
+	private float reverseTime;
     
 	void Start ()
 	{
@@ -30,14 +30,14 @@ public class RayAi : MonoBehaviour
 		float dist =  UnityEngine.Random.Range(7,15);
 		// Reversing lasts about three seconds after a trigger before the car drives normally
 		// again.
-		if (tempTime >3) {
+		if (reverseTime >3) {
 			istriggerentered=false;
-			tempTime = 0;
+			reverseTime = 0;
 		}
 		if (istriggerentered)
 		{
 			accel = -1;
-			tempTime = tempTime + Time.deltaTime;
+			reverseTime = reverseTime + Time.deltaTime;
 		}
 		else
 		{

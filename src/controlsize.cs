@@ -74,10 +74,10 @@ public class controlsize : MonoBehaviour {
 		for (int i = 0; i < Fields.Length; i++) {
 			Fields[i].localScale = new Vector3(Fields[i].localScale.x,Fields[i].localScale.y*hvw,Fields[i].localScale.z);
 		}
-		Vector3 SSS = new Vector3(lscale.x*2.533f,lscale.y*3,1);
+		Vector3 innerPanelScale = new Vector3(lscale.x*2.533f,lscale.y*3,1);
 
 		for (int i = 0; i < InnerPanel.Length; i++) {
-			InnerPanel[i].localScale = SSS;
+			InnerPanel[i].localScale = innerPanelScale;
 			InnerPanel[i].anchoredPosition = minusSCRwdth;
 			InnerPanel[i].gameObject.SetActive(false);
 		}
