@@ -260,7 +260,7 @@ public class ChooseTrack : MonoBehaviour
     private bool isCurrTrackAvialable(int id)
     {
         // Track 0 is always open, whatever the rating.
-        return id == 0 ? true : GetRequriedRatingForTrack(id) <= UserData.currentRating() ? true : false;
+        return id == 0 || GetRequriedRatingForTrack(id) <= UserData.currentRating();
     }
     private int GetRequriedRatingForTrack(int id)
     {

@@ -118,7 +118,7 @@ public class Settings : MonoBehaviour
         CurrSound = GetSortedToggle(CurrSound, SoundToggles);
         SoundToggles[CurrSound].color = Color.white;
         // Index 0 means sound off, which locks the volume slider.
-        SoundSlider.interactable = CurrSound == 0 ? false : true;
+        SoundSlider.interactable = CurrSound != 0;
 
         UserData.SetCanPlaySound(CurrSound);
     }
