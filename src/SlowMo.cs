@@ -11,12 +11,12 @@ public class SlowMo : MonoBehaviour {
 	private float slowMoVolume = 0.5f;
 	[SerializeField] private int howLongCollect = 15;
 	[SerializeField] private int howLongExpend = 2;
-	private float tempLevelCanPlaySound = -1f;
+	private float targetCanPlaySound = -1f;
 
 	void Start() {
 		if(Fill == null)Fill = gameObject.GetComponent<Image>();
 		slowMoVolume = Level.SoundValue;
-		tempLevelCanPlaySound = Level.Instance.canPlaySound;
+		targetCanPlaySound = Level.Instance.canPlaySound;
 		Source.pitch = 0.9f;
 	}
 
@@ -34,7 +34,7 @@ public class SlowMo : MonoBehaviour {
 			if(!slowMoJustStarted) {
 				slowMoJustStarted = true;
 				slowMoVolume = Level.SoundValue;
-				tempLevelCanPlaySound = Level.Instance.canPlaySound;
+				targetCanPlaySound = Level.Instance.canPlaySound;
 			}
 			
 			//Sound
@@ -55,15 +55,15 @@ public class SlowMo : MonoBehaviour {
 		//Disable
 		else {
 			//Sound
-			if(Level.Instance.canPlaySoundbool)tempLevelCanPlaySound = 1;
-			else tempLevelCanPlaySound = 0;
+			if(Level.Instance.canPlaySoundbool)targetCanPlaySound = 1;
+			else targetCanPlaySound = 0;
 			if(slowMoJustStarted) {
 				slowMoJustStarted = false;
 				Source.Pause();
 				Source.pitch = Random.Range(0.8F,1.2F);
 			}
-			if(Level.Instance.canPlaySound != tempLevelCanPlaySound) {
-				if(Level.Instance.canPlaySound != 0)Level.Instance.canPlaySound = Mathf.Lerp(Level.Instance.canPlaySound,tempLevelCanPlaySound,Time.deltaTime/1.5F);
+			if(Level.Instance.canPlaySound != targetCanPlaySound) {
+				if(Level.Instance.canPlaySound != 0)Level.Instance.canPlaySound = Mathf.Lerp(Level.Instance.canPlaySound,targetCanPlaySound,Time.deltaTime/1.5F);
 				Source.volume = Mathf.Lerp(Source.volume,0,Time.deltaTime);
 			}
 			
@@ -74,8 +74,8 @@ public class SlowMo : MonoBehaviour {
 	}
 
 	void OnDisable() {
-		if(Level.Instance.canPlaySoundbool)tempLevelCanPlaySound = 1;
-		else tempLevelCanPlaySound = 0;
+		if(Level.Instance.canPlaySoundbool)targetCanPlaySound = 1;
+		else targetCanPlaySound = 0;
 		if(slowMoJustStarted) {
 			slowMoJustStarted = false;
 			if(Source) {
@@ -83,8 +83,8 @@ public class SlowMo : MonoBehaviour {
 				Source.pitch = Random.Range(0.8F,1.2F);
 			}
 		}
-		if(Level.Instance.canPlaySound != tempLevelCanPlaySound) {
-			if(Level.Instance.canPlaySound != 0)Level.Instance.canPlaySound = tempLevelCanPlaySound;
+		if(Level.Instance.canPlaySound != targetCanPlaySound) {
+			if(Level.Instance.canPlaySound != 0)Level.Instance.canPlaySound = targetCanPlaySound;
 			if(Source)Source.volume = 0;
 		}
 		
